@@ -1,0 +1,94 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using fenvoRia.BLL;
+using Model;
+
+namespace fenvoRia
+{
+public class Admin_st_Online : System.Web.UI.Page
+{
+    protected HtmlForm form1;
+    protected Label lbCurDate;
+    protected DropDownList ddlPageIndex;
+    protected Repeater rptOnline;
+    private int wid;
+    private DataTable dtOnline;
+    protected int OnlineIP;
+    protected int OnlinePV;
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        BLL.Fun_Power.chkWebid();
+        wid = Convert.ToInt32(Session["Webid"].ToString());
+        getOnLine();
+        lbCurDate.Text = DateTime.Now.ToShortDateString();
+    }
+    protected void getOnLine()
+    {
+        GetData();
+        getOnLineInfo();//显示在线人数
+
+        DataView dv = dtOnline.DefaultView;//分页显示..
+
+        dv.Sort = "ViewTime DESC";
+        //分页控件
+        PagedDataSource pgd = new PagedDataSource();
+        pgd.DataSource = dv;
+        pgd.AllowPaging = true;
+        pgd.PageSize = 13;
+        //判断选中的页面是否合法
+        int pageidx = 1;
+        try
+        {
+            pageidx = Convert.ToInt32(ddlPageIndex.SelectedValue.ToString());
+        }
+        catch (Exception)
+        {
+
+            pageidx = 0;
+        }
+        if (pageidx < 1 || pageidx > pgd.PageCount) pageidx = 1;
+        try
+        {
+            ddlPageIndex.Items.Clear();
+            for (int i = 1; i <= pgd.PageCount; i++)
+            {
+                ListItem listItem = new ListItem();
+                listItem.Text = i.ToString();
+                ddlPageIndex.Items.Add(listItem);
+            }
+            ddlPageIndex.Items.FindByValue(pageidx.ToString()).Selected = true;
+        }
+        catch (Exception)
+        {
+
+        }
+
+
+        pgd.CurrentPageIndex = pageidx - 1;
+        this.rptOnline.DataSource = pgd;
+        rptOnline.DataBind();
+    }
+
+    protected void getOnLineInfo()
+    {
+        OnlinePV = dtOnline.Rows.Count;
+        OnlineIP = dtOnline.DefaultView.ToTable(true, "Mac").Rows.Count;
+    }
+    protected void GetData()
+    {
+        DateTime dt = System.DateTime.Now;
+        dtOnline = BLL.BLL_ViewOnClick.GetViewOnClick_IP(wid.ToString(), dt.AddMinutes(-15), dt);
+    }
+    protected string UrlFM(string url)
+    {
+        return url == "" ? "用户直接输入或者书签" : url;
+
+    }
+}
+}

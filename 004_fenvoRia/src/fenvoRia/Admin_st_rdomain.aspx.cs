@@ -1,0 +1,178 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using BLL;
+using System.Data.SqlClient;
+
+namespace fenvoRia
+{
+    public class Admin_st_rdomain : System.Web.UI.Page
+    {
+        private DataTable dtTimeSpan;//需要统计的时间
+        protected HtmlForm form1;
+        protected Label lbStartDate;
+        protected Label lbEndDate;
+        protected Button btnTd;
+        protected Button btnYd;
+        protected Button btn7d;
+        protected Button btnMd;
+        protected Button btnPro;
+        protected Button btnNext;
+        protected TextBox txtStartDate;
+        protected RequiredFieldValidator RequiredFieldValidator1;
+        protected RangeValidator RangeValidator1;
+        protected TextBox txtEndDate;
+        protected RequiredFieldValidator RequiredFieldValidator2;
+        protected RangeValidator RangeValidator2;
+        protected CompareValidator CompareValidator1;
+        protected Button btnShowTime;
+        protected Microsoft.Reporting.WebForms.ReportViewer rpvRdomain;
+        protected Repeater rptOutData;
+        protected Repeater rptInstData;
+        protected Repeater rptZhanNei;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            Fun_Power.chkWebid();
+            if (!IsPostBack)
+            {
+                //初始化时间框
+                txtStartDate.Text = DateTime.Now.ToShortDateString();
+                txtEndDate.Text = DateTime.Now.ToShortDateString();
+                lbStartDate.Text = txtStartDate.Text;
+                lbEndDate.Text = txtEndDate.Text;
+                Show();
+            }
+        }
+        
+      protected void ShowZhanNei()
+	  {
+          FillTorptdayData(rptZhanNei, BLL_GetRdomain.GetZhanNei(dtTimeSpan));
+	  }
+	  protected void ShowInputdomain()
+	  {
+          FillTorptdayData(rptInstData, BLL_GetRdomain.GetInputdomain(dtTimeSpan));
+	  }
+	  protected void ShowOutdomain()
+	  {
+           FillTorptdayData(rptOutData, BLL_GetRdomain.GetOutDomain(dtTimeSpan));
+	  }
+      protected void ShowRdomainReport()
+	  {
+          rpvRdomain.Visible=true;
+          //显示报表数据
+          DataTable myTable = BLL_GetRdomain.GetDomainReport(dtTimeSpan);
+          Microsoft.Reporting.WebForms.ReportDataSource rptSource = new Microsoft.Reporting.WebForms.ReportDataSource("rdomain_DataTable1", myTable);
+          rpvRdomain.LocalReport.DataSources.Clear();
+          rpvRdomain.LocalReport.DataSources.Add(rptSource);
+          rpvRdomain.LocalReport.Refresh();
+	  }
+      /// <summary>
+      /// 从数据库获取数据并绑定到控件上
+      /// </summary>
+      protected void Show()
+	  {
+         GetDate();
+         ShowOutdomain();
+         ShowInputdomain();
+         ShowZhanNei();
+         ShowRdomainReport();
+	  }
+      /// <summary>
+      /// 绑定到输出repeater上
+      /// </summary>
+      /// <param name="rpt">repeater的唯一ID标识</param>
+      /// <param name="dt">数据源</param>
+      protected void FillTorptdayData(Repeater rpt, DataTable dt)
+      {
+          rpt.DataSource = dt;
+          rpt.DataBind();
+      }
+
+      /// <summary>
+      /// 获取需要添加的数据
+      /// </summary>
+      protected void GetDate()
+      {
+          //调用数据库查询一次。
+          int myWebId = Convert.ToInt32(Session["Webid"]);
+          DateTime myStartDate = Convert.ToDateTime(txtStartDate.Text.ToString());
+          DateTime myEndDate = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(1);
+
+          dtTimeSpan = BLL_WebSites.GetViewOnClick(myWebId.ToString(), myStartDate, myEndDate);
+
+          for (int i = 0; i < dtTimeSpan.Rows.Count; i++)
+          {
+              dtTimeSpan.Rows[i]["UrlFrom"] = Fun_Public.GetDoMainOnStr(dtTimeSpan.Rows[i]["UrlFrom"].ToString());
+          }
+      }
+
+      protected void btnPro_Click(object sender, EventArgs e)
+      {
+          txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text.ToString()).AddDays(-1).ToShortDateString();
+          txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(-1).ToShortDateString();
+          lbStartDate.Text = txtStartDate.Text;
+          lbEndDate.Text = txtEndDate.Text;
+          Show();
+      }
+      protected void btnNext_Click(object sender, EventArgs e)
+      {
+          DateTime tmp = Convert.ToDateTime(txtStartDate.Text.ToString()).AddDays(1);
+          tmp = (tmp > Convert.ToDateTime(DateTime.Now.ToShortDateString())) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : tmp;
+          DateTime tmp2 = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(1);
+          tmp2 = (tmp2 > Convert.ToDateTime(DateTime.Now.ToShortDateString())) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : tmp2;
+          txtStartDate.Text = tmp.ToShortDateString();
+          txtEndDate.Text = tmp2.ToShortDateString();
+          lbStartDate.Text = txtStartDate.Text;
+          lbEndDate.Text = txtEndDate.Text;
+          Show();
+      }
+      protected void btnShowTime_Click(object sender, EventArgs e)
+      {
+          //查询按钮的点击
+          lbStartDate.Text = txtStartDate.Text;
+          lbEndDate.Text = txtEndDate.Text;
+          Show();
+      }
+      protected void btnTd_Click(object sender, EventArgs e)
+      {
+          //点击今日按钮
+          txtStartDate.Text = DateTime.Now.ToShortDateString();
+          txtEndDate.Text = DateTime.Now.ToShortDateString();
+          lbStartDate.Text = txtStartDate.Text;
+          lbEndDate.Text = txtEndDate.Text;
+          Show();
+      }
+      protected void btnYd_Click(object sender, EventArgs e)
+      {
+          //点击昨日按钮
+          txtStartDate.Text = DateTime.Now.AddDays(-1).ToShortDateString();
+          txtEndDate.Text = DateTime.Now.AddDays(-1).ToShortDateString();
+          lbStartDate.Text = txtStartDate.Text;
+          lbEndDate.Text = txtEndDate.Text;
+          Show();
+      }
+      protected void btn7d_Click(object sender, EventArgs e)
+      {
+          txtStartDate.Text = DateTime.Now.AddDays(-6).ToShortDateString();
+          txtEndDate.Text = DateTime.Now.ToShortDateString();
+          lbStartDate.Text = txtStartDate.Text;
+          lbEndDate.Text = txtEndDate.Text;
+          Show();
+      }
+      protected void btnMd_Click(object sender, EventArgs e)
+      {
+          DateTime myDate = new DateTime(DateTime.Now.Year,DateTime.Now.Month,1);
+          txtStartDate.Text = myDate.ToShortDateString();
+          txtEndDate.Text = myDate.AddMonths(1).AddDays(-1).ToShortDateString();
+          lbStartDate.Text = txtStartDate.Text;
+          lbEndDate.Text = txtEndDate.Text;
+          Show();
+      }
+   }
+}
