@@ -6,7 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using fenvoRia.BLL;
+using BLL;
 using Model;
 
 namespace fenvoRia

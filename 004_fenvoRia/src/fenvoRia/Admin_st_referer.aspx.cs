@@ -40,7 +40,7 @@ public class Admin_st_referer : System.Web.UI.Page
     protected Repeater rptInstData;
     protected Repeater rptZhanNei;
     protected void Page_Load(object sender, EventArgs e)
-    {fenvoRia.BLL.Fun_Power.chkWebid();
+    {BLL.Fun_Power.chkWebid();
         if (!IsPostBack)
         {
             this.txtStartDate.Text = DateTime.Now.ToShortDateString();
@@ -56,7 +56,7 @@ public class Admin_st_referer : System.Web.UI.Page
         int wid=Convert.ToInt32(Session["Webid"]);
         DateTime sDate = Convert.ToDateTime(this.txtStartDate.Text.ToString());
         DateTime eDate = Convert.ToDateTime(this.txtEndDate.Text.ToString()).AddDays(1);
-       dtTimeSpan = fenvoRia.BLL.BLL_WebSites.GetViewOnClick(wid.ToString(), sDate, eDate);
+       dtTimeSpan = BLL.BLL_WebSites.GetViewOnClick(wid.ToString(), sDate, eDate);
         //按条件查询的来源页//选中日期
     }
     /// <summary>
@@ -67,9 +67,9 @@ public class Admin_st_referer : System.Web.UI.Page
 
         GetDate();
        
-        FillTorptdayData(rptOutData, fenvoRia.BLL.BLL_GetReferer.ShowOutPage(dtTimeSpan)); //显示外部链入
-        FillTorptdayData(rptInstData, fenvoRia.BLL.BLL_GetReferer.ShowInput(dtTimeSpan));//显示直接输入
-        FillTorptdayData(rptZhanNei, fenvoRia.BLL.BLL_GetReferer.ShowZhanNei(dtTimeSpan)); //显示站内引用
+        FillTorptdayData(rptOutData, BLL.BLL_GetReferer.ShowOutPage(dtTimeSpan)); //显示外部链入
+        FillTorptdayData(rptInstData, BLL.BLL_GetReferer.ShowInput(dtTimeSpan));//显示直接输入
+        FillTorptdayData(rptZhanNei, BLL.BLL_GetReferer.ShowZhanNei(dtTimeSpan)); //显示站内引用
         ShowReportView(); //绘报表
 
     }
@@ -79,7 +79,7 @@ public class Admin_st_referer : System.Web.UI.Page
     protected void ShowReportView()
     {
         rpv_Referer.Visible = true;
-        DataTable dtReport = fenvoRia.BLL.BLL_GetReferer.ShowRefererReport(dtTimeSpan);//得到来源排行数据
+        DataTable dtReport = BLL.BLL_GetReferer.ShowRefererReport(dtTimeSpan);//得到来源排行数据
         Microsoft.Reporting.WebForms.ReportDataSource rds = new Microsoft.Reporting.WebForms.ReportDataSource("referer_DataTable1", dtReport); //绑定
         rpv_Referer.LocalReport.DataSources.Clear();
         rpv_Referer.LocalReport.DataSources.Add(rds);

@@ -30,18 +30,18 @@ public class Managervar_Right : System.Web.UI.Page
             string REFERER = Request.ServerVariables["HTTP_REFERER"].ToString();
             if (REFERER.ToLower().IndexOf("main.htm?s=show") > 0)
             {
-                fenvoRia.BLL.Fun_Power.chkLogin();
+                BLL.Fun_Power.chkLogin();
             }
             website.WebId = Convert.ToInt32(Session["Webid"]);
             getdata();
             getSiteInfo();
             getToday();
-            pro.Webrank = Convert.ToInt32(fenvoRia.BLL.BLL_WebSites.GetDayRank(website.WebId));
+            pro.Webrank = Convert.ToInt32(BLL.BLL_WebSites.GetDayRank(website.WebId));
             getGuaiKuang();
         }
         else
         {
-            fenvoRia.BLL.Fun_Power.chkLogin();
+            BLL.Fun_Power.chkLogin();
             if (Session["UserGroup"].ToString() == "1")
             {
                 Response.Redirect("RightUser.aspx", true);
@@ -60,7 +60,7 @@ public class Managervar_Right : System.Web.UI.Page
     protected void getSiteInfo()
     {
 
-        DataTable dtWeb = fenvoRia.BLL.BLL_WebSites.GetWebSiteInfo(website.WebId.ToString());
+        DataTable dtWeb = BLL.BLL_WebSites.GetWebSiteInfo(website.WebId.ToString());
         if (dtWeb.Rows.Count > 0)
         {
             website.WebName = dtWeb.Rows[0]["WebName"].ToString();
@@ -83,8 +83,8 @@ public class Managervar_Right : System.Web.UI.Page
         DateTime dtTemp = System.DateTime.Now.AddDays(-1);
         DateTime sDate = Convert.ToDateTime(dtTemp.ToShortDateString());
         //前一天数据
-        dtSite = fenvoRia.BLL.BLL_WebSites.GetViewOnClick(website.WebId.ToString(), sDate, sDate.AddDays(2));
-        dtCount = fenvoRia.BLL.BLL_ViewDay.GetViewDay(website.WebId.ToString());
+        dtSite = BLL.BLL_WebSites.GetViewOnClick(website.WebId.ToString(), sDate, sDate.AddDays(2));
+        dtCount = BLL.BLL_ViewDay.GetViewDay(website.WebId.ToString());
     }
     protected void getToday()
     {
@@ -111,8 +111,8 @@ public class Managervar_Right : System.Web.UI.Page
     /// </summary>
     protected void ShowAlVistor()
     {
-        pro.td_alVisitor = fenvoRia.BLL.BLL_GetStatInfo.GetTDAlVistor(dtSite);
-        pro.yd_alVisitor = fenvoRia.BLL.BLL_GetStatInfo.ShowAlVistor(dtSite);
+        pro.td_alVisitor = BLL.BLL_GetStatInfo.GetTDAlVistor(dtSite);
+        pro.yd_alVisitor = BLL.BLL_GetStatInfo.ShowAlVistor(dtSite);
     }
     /// <summary>
     /// 统计URL
@@ -156,7 +156,7 @@ public class Managervar_Right : System.Web.UI.Page
     {
         for (int i = 0; i < dtTod.Rows.Count; i++)
         {
-            dtTod.Rows[i]["UrlFrom"] = fenvoRia.BLL.Fun_Public.GetDoMainOnStr(dtTod.Rows[i]["UrlFrom"].ToString());
+            dtTod.Rows[i]["UrlFrom"] = BLL.Fun_Public.GetDoMainOnStr(dtTod.Rows[i]["UrlFrom"].ToString());
         }
         DataTable dt = new DataTable();
         for (int i = 0; i < 2; i++)
