@@ -80,6 +80,7 @@ http {
         location ~* \.(aspx|axd|ashx)\$ {
             include /etc/nginx/fastcgi_params;
             fastcgi_param PATH_INFO "";
+            fastcgi_param HTTP_HOST \$host:\$server_port;
             fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
             fastcgi_pass 127.0.0.1:$FCGI_PORT;
         }

@@ -15,6 +15,11 @@ namespace Tests
     /// </summary>
     public class DatabaseTests
     {
+        public DatabaseTests()
+        {
+            TestConfig.Ensure();
+        }
+
         internal static string NewName(string prefix)
         {
             return prefix + Guid.NewGuid().ToString("N").Substring(0, 10);

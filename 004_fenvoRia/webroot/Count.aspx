@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="fenvoRia.Count" ContentType="text/javascript" EnableViewState="false" %>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="fenvoRia.login" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>查看统计</title></head>
+<body>
+<form id="form1" runat="server">
+    <h1>查看统计</h1>
+    <p>统计站点：<%= webSum %> 个，注册用户：<%= userSum %> 个</p>
+    <p>此站点的统计需要查看密码：<asp:TextBox ID="txtShowPwd" runat="server" TextMode="Password" />
+        <asp:Button ID="btnShow" runat="server" Text="查看" CausesValidation="false" OnClick="btnShow_Click" /></p>
+    <h2>站长登录</h2>
+    <p>用户名：<asp:TextBox ID="txtUserName" runat="server" />
+        <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtUserName" ErrorMessage="请输入用户名" ValidationGroup="login" /></p>
+    <p>密　码：<asp:TextBox ID="txtUserPwd" runat="server" TextMode="Password" />
+        <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtUserPwd" ErrorMessage="请输入密码" ValidationGroup="login" /></p>
+    <p><asp:ImageButton ID="iBtnLogin" runat="server" ImageUrl="img/login.gif" AlternateText="登录" ValidationGroup="login" OnClick="iBtnLogin_Click" />
+        <asp:ImageButton ID="iBtnReg" runat="server" ImageUrl="img/reg.gif" AlternateText="注册" CausesValidation="false" OnClick="iBtnReg_Click" /></p>
+</form>
+</body>
+</html>
