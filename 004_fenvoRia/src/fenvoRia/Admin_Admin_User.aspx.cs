@@ -55,6 +55,7 @@ public class Admin_Admin_User : System.Web.UI.Page
             Users users = new Users();
             users.UserId = Convert.ToInt32(Session["UserId"].ToString());
             users.UserPwd = txtUserPWD1.Text.ToString();
+            users.UserState = 1;
             if (BLL_Users.Edit(users))
             {
                 Response.Write("<script>alert('修改成功！');location.href='?';</script>");

@@ -135,7 +135,7 @@ namespace fenvoRia
                 // The chosen site goes into the session, which the statistics pages read; the
                 // response ends right after the script that opens them.
                 Session["Webid"] = e.CommandArgument.ToString();
-                Response.Write("<script>window.open('Main.htm?s=Show');</script>");
+                Response.Write("<script>window.open('main.htm?s=Show');</script>");
                 Response.End();
             }
         }

@@ -49,7 +49,7 @@ namespace web.Admin_pelvara
                 pnWebList.Visible = false;
                 pnAddUser.Visible = false;
             }
-            else if (Fun_Public.Rq("ac") == "Edit")
+            else
             {
                 pnWebAdd.Visible = false;
                 pnAddUser.Visible = false;
@@ -178,7 +178,7 @@ namespace web.Admin_pelvara
             else if (e.CommandName == "ShowStat")
             {
                 Session["Webid"] = e.CommandArgument.ToString();
-                Response.Write("<script>window.open('Main.htm?s=Show');</script>");
+                Response.Write("<script>window.open('main.htm?s=Show');</script>");
                 Response.End();
             }
         }
@@ -191,7 +191,7 @@ namespace web.Admin_pelvara
                 //如果存在则改密码
                 model.UserName = hdfWebId.Value.ToString();
                 model.UserPwd = txtUserPWD1.Text.ToString();
-                if (BLL_Users.Edit(model))
+                if (new BLL_Users().EditPWD(model))
                 {
                     Response.Write("<script>alert('修改成功！');location.href='?';</script>");
                 }

@@ -1,0 +1,6 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Admin_RightAdmin" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>站点管理</title></head>
+<body><form id="form1" runat="server"><h2>欢迎使用站长统计</h2><p>请从左侧菜单管理您的站点，或修改密码。</p></form></body>
+</html>
