@@ -54,11 +54,25 @@ namespace Tests
             return Send(request);
         }
 
-        /// <summary>Follows a __doPostBack link (a grid's Edit, Delete or command link) whose text is given.</summary>
-        public string PostBackLink(string linkText, int nth = 0)
+        /// <summary>
+        /// Follows a __doPostBack link (a grid's Edit, Delete or command link) whose text is given, in the
+        /// first table row that has a cell with rowText when that is given.
+        /// </summary>
+        public string PostBackLink(string linkText, string rowText = null)
         {
-            MatchCollection links = Regex.Matches(Html, "href=\"javascript:__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*)&#39;\\)\"[^>]*>" + Regex.Escape(linkText) + "<");
-            return Submit("__EVENTTARGET", links[nth].Groups[1].Value, "__EVENTARGUMENT", links[nth].Groups[2].Value);
+            string scope = Html;
+            if (rowText != null)
+                foreach (Match row in Regex.Matches(Html, "<tr[^>]*>(.*?)</tr>", RegexOptions.Singleline))
+                    if (row.Value.Contains(">" + rowText + "<")) { scope = row.Value; break; }
+            Match link = Regex.Match(scope, "href=\"javascript:__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*)&#39;\\)\"[^>]*>" + Regex.Escape(linkText) + "<");
+            return Submit("__EVENTTARGET", link.Groups[1].Value, "__EVENTARGUMENT", link.Groups[2].Value);
+        }
+
+        /// <summary>Chooses the last page of a paged list (its page dropdown posts back).</summary>
+        public string LastPage(string dropDown)
+        {
+            MatchCollection options = Regex.Matches(Regex.Match(Html, "<select[^>]*name=\"" + dropDown + "\".*?</select>", RegexOptions.Singleline).Value, "<option[^>]*>([^<]*)<");
+            return Submit("__EVENTTARGET", dropDown, dropDown, options[options.Count - 1].Groups[1].Value);
         }
 
         private string Send(HttpRequestMessage request)
