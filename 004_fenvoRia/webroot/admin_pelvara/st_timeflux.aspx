@@ -1,0 +1,41 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="fenvoRia.Admin_st_timeflux" %>
+<%@ Register Assembly="Microsoft.ReportViewer.WebForms" Namespace="Microsoft.Reporting.WebForms" TagPrefix="rsweb" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>分时统计</title>
+<style>table.data td, table.data th { border: 1px solid #cedfef; padding: 2px 6px; }</style>
+</head>
+<body>
+<form id="form1" runat="server">
+    <h2>分时统计</h2>
+    <p>统计时间：<asp:Label ID="lbStartDate" runat="server" /> 至 <asp:Label ID="lbEndDate" runat="server" /></p>
+    <p><asp:Button ID="btnTd" runat="server" Text="今天" CausesValidation="false" OnClick="btnTd_Click" />
+        <asp:Button ID="btnYd" runat="server" Text="昨天" CausesValidation="false" OnClick="btnYd_Click" />
+        <asp:Button ID="btn7d" runat="server" Text="最近7天" CausesValidation="false" OnClick="btn7d_Click" />
+        <asp:Button ID="btnMd" runat="server" Text="本月" CausesValidation="false" OnClick="btnMd_Click" />
+        <asp:Button ID="btnPro" runat="server" Text="前一天" CausesValidation="false" OnClick="btnPro_Click" />
+        <asp:Button ID="btnNext" runat="server" Text="后一天" CausesValidation="false" OnClick="btnNext_Click" /></p>
+    <p>从 <asp:TextBox ID="txtStartDate" runat="server" Columns="10" />
+        <asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtStartDate" Type="Date" MinimumValue="2000/1/1" MaximumValue="2099/12/31" ErrorMessage="开始日期格式为 年/月/日" Display="Dynamic" />
+        到 <asp:TextBox ID="txtEndDate" runat="server" Columns="10" />
+        <asp:RangeValidator ID="RangeValidator2" runat="server" ControlToValidate="txtEndDate" Type="Date" MinimumValue="2000/1/1" MaximumValue="2099/12/31" ErrorMessage="结束日期格式为 年/月/日" Display="Dynamic" />
+        <asp:CompareValidator ID="CompareValidator1" runat="server" ControlToValidate="txtEndDate" ControlToCompare="txtStartDate" Operator="GreaterThanEqual" Type="Date" ErrorMessage="结束日期不能早于开始日期" Display="Dynamic" />
+        <asp:Button ID="btnShowTime" runat="server" Text="查询" OnClick="btnShowTime_Click" /></p>
+    <h3>每日统计</h3>
+    <rsweb:ReportViewer ID="rpvDay" runat="server" />
+    <asp:Repeater ID="rptdayData" runat="server">
+        <HeaderTemplate><table class="data" id="rptdayData_table"><tr><th>日期</th><th>浏览量</th><th>IP</th><th>人均浏览</th><th>百分比(%)</th><th>访客数</th><th>新访客</th></tr></HeaderTemplate>
+        <ItemTemplate><tr><td><%# Eval("d1") %></td><td><%# Eval("d2") %></td><td><%# Eval("d3") %></td><td><%# Eval("d4") %></td><td><%# Eval("d5") %></td><td><%# Eval("d6") %></td><td><%# Eval("d7") %></td></tr></ItemTemplate>
+        <FooterTemplate></table></FooterTemplate>
+    </asp:Repeater>
+    页码：<asp:DropDownList ID="dpdListPageIndex" runat="server" AutoPostBack="true" OnSelectedIndexChanged="dpdListPageIndex_SelectedIndexChanged"><asp:ListItem>1</asp:ListItem></asp:DropDownList>
+    <h3>时段统计</h3>
+    <rsweb:ReportViewer ID="rpvHour" runat="server" />
+    <asp:Repeater ID="rptHourData" runat="server">
+        <HeaderTemplate><table class="data" id="rptHourData_table"><tr><th>时段</th><th>浏览量</th><th>IP</th><th>人均浏览</th><th>百分比(%)</th><th>访客数</th><th>新访客</th></tr></HeaderTemplate>
+        <ItemTemplate><tr><td><%# Eval("h1") %></td><td><%# Eval("h2") %></td><td><%# Eval("h3") %></td><td><%# Eval("h4") %></td><td><%# Eval("h5") %></td><td><%# Eval("h6") %></td><td><%# Eval("h7") %></td></tr></ItemTemplate>
+        <FooterTemplate></table></FooterTemplate>
+    </asp:Repeater>
+</form>
+</body>
+</html>
