@@ -10,8 +10,8 @@
         <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtUserName" ErrorMessage="请输入用户名" /></p>
     <p>密　码：<asp:TextBox ID="txtUserPwd" runat="server" TextMode="Password" />
         <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtUserPwd" ErrorMessage="请输入密码" /></p>
-    <p><asp:ImageButton ID="iBtnLogin" runat="server" ImageUrl="img/login.gif" AlternateText="登录" OnClick="iBtnLogin_Click" />
-        <asp:ImageButton ID="iBtnReg" runat="server" ImageUrl="img/reg.gif" AlternateText="注册" CausesValidation="false" OnClick="iBtnReg_Click" /></p>
+    <p><label for="iBtnLogin">登录</label> <asp:ImageButton ID="iBtnLogin" runat="server" ImageUrl="img/login.gif" AlternateText="登录" ToolTip="登录" Width="60" Height="22" OnClick="iBtnLogin_Click" />
+        <label for="iBtnReg">注册</label> <asp:ImageButton ID="iBtnReg" runat="server" ImageUrl="img/reg.gif" AlternateText="注册" ToolTip="注册" Width="60" Height="22" CausesValidation="false" OnClick="iBtnReg_Click" /></p>
 </form>
 </body>
 </html>
