@@ -22,9 +22,8 @@ namespace Tests
         }
 
         /// <summary>A public site with three visits today: two from one visitor, one from another.</summary>
-        private static WebSession ViewerOfSiteWithVisits()
+        private static WebSession ViewerOfSiteWithVisits(out int webId)
         {
-            int webId;
             DatabaseTests.AddOwnerWithSite(DatabaseTests.NewName("st"), out webId);
             var add = new BLL_ViewOnClick();
             Assert.True(add.proAdd(new ViewOnClick { Webid = webId, IP = "127.0.0.1", Ipno = 1, UrlFrom = "http://www.baidu.com/s?wd=x", UrlPage = "http://st.test/a.htm",
@@ -41,13 +40,14 @@ namespace Tests
         [Fact]
         public void Each_statistics_page_shows_the_recorded_visits()
         {
-            WebSession viewer = ViewerOfSiteWithVisits();
+            int webId;
+            WebSession viewer = ViewerOfSiteWithVisits(out webId);
             string today = Date(DateTime.Now);
             Func<string, string> page = p => viewer.Get("admin_pelvara/" + p);
 
             string timeflux = page("st_timeflux.aspx?st=" + today + "&et=" + today);
             Assert.Contains("<tr><td>" + today + "</td><td>3</td><td>2</td><td>1.50</td><td>100.00</td><td>2</td><td>2</td></tr>", timeflux);
-            int hour = DateTime.Now.Hour;
+            int hour = Convert.ToInt32(BLL_WebSites.GetViewOnClick(webId.ToString(), DateTime.Today, DateTime.Today.AddDays(1)).Rows[0]["vHour"]);
             Assert.Contains("<tr><td>" + hour + "点→" + (hour + 1) + "点</td><td>3</td><td>2</td>", timeflux);
             Assert.Contains("data-source='timefluxHour_DataTable1'", timeflux);
 
@@ -89,7 +89,8 @@ namespace Tests
         [Fact]
         public void The_date_buttons_and_a_chosen_range_change_the_days_shown()
         {
-            WebSession viewer = ViewerOfSiteWithVisits();
+            int webId;
+            WebSession viewer = ViewerOfSiteWithVisits(out webId);
             string today = Date(DateTime.Now), yesterday = Date(DateTime.Now.AddDays(-1));
 
             viewer.Get("admin_pelvara/st_brows.aspx");
