@@ -24,6 +24,7 @@ namespace Tests
             string script = browser.Get("stat.aspx?id=" + webId + "&style=t1");
             Assert.Contains(WebSession.Site + "/Count.aspx?wid=" + webId + "&referer=", script);
             Assert.Contains("总访问量：100 次", script);
+            Assert.Equal("utf-8", browser.CharSet);     // a GB2312 page must not decode the script in its own charset
             Assert.Contains("function readCookie(", script);
 
             string referrer = Uri.EscapeDataString("http://www.baidu.com/s?wd=%CD%B3%BC%C6");

@@ -18,6 +18,7 @@ namespace Tests
         private readonly HttpClient _client;
         public string Html { get; private set; }
         public Uri Url { get; private set; }
+        public string CharSet { get; private set; }
 
         public WebSession()
         {
@@ -79,6 +80,7 @@ namespace Tests
         {
             HttpResponseMessage response = _client.SendAsync(request).Result;
             Url = response.RequestMessage.RequestUri;
+            CharSet = response.Content.Headers.ContentType?.CharSet;
             Html = response.Content.ReadAsStringAsync().Result;
             TestConfig.Ensure();
             return Html;

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="fenvoRia.stat" ContentType="text/javascript" EnableViewState="false" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="fenvoRia.stat" ContentType="text/javascript; charset=utf-8" EnableViewState="false" %>
 function readCookie(name) {
     var match = document.cookie.match(new RegExp("(?:^|; )" + name + "=([^;]*)"));
     return match ? unescape(match[1]) : "";
