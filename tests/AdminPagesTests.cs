@@ -123,14 +123,15 @@ namespace Tests
         {
             Assert.Contains("top.location.href='../Default.aspx'", new WebSession().Get("admin_pelvara/Admin_WebSite.aspx"));
 
-            int othersSite;
-            DatabaseTests.AddOwnerWithSite(DatabaseTests.NewName("x"), out othersSite);
+            int othersSite = 0;
+            while (othersSite < 10) DatabaseTests.AddOwnerWithSite(DatabaseTests.NewName("x"), out othersSite);   // so that the owner's site id has two digits
             string name;
             WebSession owner = NewOwner(out name);
+            int ownSite = AddSite(owner, DatabaseTests.NewName("own"), "1");
+            othersSite = ownSite / 10;     // another owner's site whose id is a part of the owner's own
             owner.Get("admin_pelvara/MenuList.aspx", "admin_pelvara/main.htm?showid=" + othersSite);
             Assert.EndsWith("admin_Master_Error.aspx", owner.Url.AbsolutePath);
 
-            int ownSite = AddSite(owner, DatabaseTests.NewName("own"), "1");
             Assert.Contains("st_timeflux.aspx", owner.Get("admin_pelvara/MenuList.aspx", "admin_pelvara/main.htm?showid=" + ownSite));
 
             Assert.Contains("成功退出", owner.Get("admin_pelvara/admin_logout.aspx"));

@@ -100,7 +100,7 @@ namespace BLL
            
             if (System.Web.HttpContext.Current.Session["UserPower"] != null)
             {
-                if (!Fun_Public.chkStrIn("," + System.Web.HttpContext.Current.Session["UserPower"].ToString() + ",", uPower))
+                if (!Fun_Public.chkStrIn("," + System.Web.HttpContext.Current.Session["UserPower"].ToString() + ",", "," + uPower + ","))
                 {
                     System.Web.HttpContext.Current.Response.Redirect("admin_Master_Error.aspx", true);
                 }
