@@ -161,6 +161,7 @@ namespace Tests
             Assert.Equal("4", BLL_IP.GetIPno("3232235777"));    // 192.168.1.1
             Assert.Equal("", BLL_IP.GetIPno("134744072"));      // 8.8.8.8
             Assert.Equal("111784", Fun_GetStat.GetIPno("8.8.8.8"));
+            Assert.Equal("111784", Fun_GetStat.GetIPno("::1"));
         }
     }
 }

@@ -44,6 +44,17 @@ namespace Tests
             Assert.Equal("本机地址", BLL_ViewOnClick.GetViewOnClick_IP(webId.ToString(), DateTime.Today, DateTime.Today.AddDays(1)).Rows[0]["ipinfo"]);
 
             Assert.Contains("今日访问：[1],昨日访问：[0]总访问量：[101]", browser.Get("stat.aspx?id=" + webId + "&style=t2"));
+
+            string countUrl = "Count.aspx?wid=" + webId + "&referer=&Mac=M2&cs=&f=&screenwidth=800";
+            var proxied = new WebSession();
+            proxied.Header("Via", "1.1 proxy.test");
+            proxied.Get(countUrl, "http://visited.test/b.htm");          // a proxy that names no client
+            proxied.Header("X-Forwarded-For", "10.1.2.3, 192.168.0.9");
+            proxied.Get(countUrl, "http://visited.test/b.htm");
+            new WebSession().Get(countUrl);                              // a browser that sends no referrer
+            visits = BLL_ViewOnClick.GetViewOnClick_IP(webId.ToString(), DateTime.Today, DateTime.Today.AddDays(1));
+            Assert.Equal(4, visits.Rows.Count);
+            Assert.Equal("局域网", visits.Select("IP='10.1.2.3'")[0]["ipinfo"]);
             Assert.Equal("", browser.Get("stat.aspx?id=x1&style=t1"));
         }
 

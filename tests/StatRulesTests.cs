@@ -148,6 +148,11 @@ namespace Tests
             Assert.Equal("2", baidu["E3"]);                 // matches
             Assert.Contains("it&#39;s", engines.Select("E1='谷歌'")[0]["E6"].ToString());
             Assert.Equal("66.67%", BLL_GetEngine.GetEngineReport(dt).Select("R0='百度'")[0]["R2"]);
+
+            DataTable sameKey = Visits();                   // one keyword from two engines
+            Add(sameKey, Day.AddHours(1), "1.1.1.1", "m1", soId: 2, key: "统计", from: "http://www.google.com/search?q=tj");
+            Add(sameKey, Day.AddHours(2), "2.2.2.2", "m2", soId: 1, key: "统计", from: "http://www.baidu.com/s?wd=tj");
+            Assert.Contains("www.baidu.com/s?wd=tj", BLL_GetEngine.GetEngine(sameKey).Select("E1='百度'")[0]["E6"].ToString());
         }
 
         [Fact]
@@ -167,6 +172,9 @@ namespace Tests
             Assert.Equal("1", BLL_GetReferer.ShowZhanNei(dt).Rows[0]["Z2"]);
             DataTable report = BLL_GetReferer.ShowRefererReport(dt);
             Assert.Equal("50.00 %", report.Rows[1]["R2"]);
+            DataTable quoted = Visits();
+            Add(quoted, Day.AddHours(1), "1.1.1.1", "m1", soId: 8, from: "http://other/it's.htm");
+            Assert.Equal("1", BLL_GetReferer.ShowOutPage(quoted).Rows[0]["O2"]);
 
             Assert.Equal("25.00", BLL_GetRdomain.GetZhanNei(dt).Rows[0]["Z5"]);
             Assert.Equal("25.00", BLL_GetRdomain.GetInputdomain(dt).Rows[0]["I5"]);
@@ -189,6 +197,9 @@ namespace Tests
             Assert.Equal(2, local["A1"]);
             Assert.Equal(1, local["A2"]);
             Assert.Equal("66.67", local["A4"]);
+            DataTable quoted = Visits();
+            Add(quoted, Day.AddHours(1), "1.1.1.1", "m1", area: "O'Higgins");
+            Assert.Equal(1, BLL_GetAreas.GetAreas(quoted).Rows[0]["A1"]);
         }
 
         [Fact]

@@ -26,6 +26,12 @@ namespace Tests
             _client.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (Windows; U; Windows NT 5.1; zh-CN) Firefox/3.0");
         }
 
+        /// <summary>Sends this header with every later request (a proxy's Via, say).</summary>
+        public void Header(string name, string value)
+        {
+            _client.DefaultRequestHeaders.Add(name, value);
+        }
+
         public string Get(string path, string referer = null)
         {
             var request = new HttpRequestMessage(HttpMethod.Get, new Uri(new Uri(Site + "/"), path));

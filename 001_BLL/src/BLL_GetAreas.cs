@@ -33,14 +33,14 @@ namespace BLL
                 DataRow dr = dtPro.NewRow();
                 dtPro.Rows.Add(dr);
                 dtPro.Rows[i][0] = dtIpInfo.Rows[i][0].ToString();
-                dtPro.Rows[i][1] = dtTimeSpan.Compute("Count(id)", "ipinfo='" + dtIpInfo.Rows[i][0].ToString() + "'");//总有效IP
+                dtPro.Rows[i][1] = dtTimeSpan.Compute("Count(id)", "ipinfo='" + dtIpInfo.Rows[i][0].ToString().Replace("'", "''") + "'");//总有效IP
                 DataView dv;
                 dv = dtTimeSpan.DefaultView;
-                dv.RowFilter = "ipinfo='" + dtIpInfo.Rows[i][0].ToString() + "'";
+                dv.RowFilter = "ipinfo='" + dtIpInfo.Rows[i][0].ToString().Replace("'", "''") + "'";
                 dtPro.Rows[i][2] = dv.ToTable(true, "ip").Rows.Count;
                 DataView dvM;
                 dvM = dtTimeSpan.DefaultView;
-                dvM.RowFilter = "ipinfo='" + dtIpInfo.Rows[i][0].ToString() + "'";
+                dvM.RowFilter = "ipinfo='" + dtIpInfo.Rows[i][0].ToString().Replace("'", "''") + "'";
                 dtPro.Rows[i][5] = dvM.ToTable(true, "Mac").Rows.Count;
                 int ipct = Convert.ToInt32(dtPro.Rows[i][5]);
                 ipct = ipct == 0 ? 1 : ipct;

@@ -64,13 +64,13 @@ namespace BLL
                 SearchStr += "<td bgcolor='#e9f1fa' height='20' align='left'width='530' style='word-break:break-all'> <strong>来源详细地址 </strong></td></tr>";
                 for (int j = 0; j < dt1.Rows.Count; j++)
                 {
-                    // The second RowFilter assignment replaces the first, so the source link is
-                    // taken from the first row with this keyword under any soid.
+                    // The keyword is added to the soid filter, so the source link is taken from
+                    // this engine's own row with this keyword.
                     DataView dvEng1 = dtTimeSpan.DefaultView;
                     dvEng1.RowFilter = "soid=" + dtSoid.Rows[i][0];
                     // Single quotes are doubled so a keyword containing ' stays a valid filter
                     // literal.
-                    dvEng1.RowFilter = "soKeyWord='" + dt1.Rows[j][0].ToString().Replace("'", "''") + "'";
+                    dvEng1.RowFilter += " and soKeyWord='" + dt1.Rows[j][0].ToString().Replace("'", "''") + "'";
                     // Rows[0] exists because the keyword came from these same rows.
                     string UrlFrom = dvEng1.ToTable().Rows[0]["UrlFrom"].ToString();
                     SearchStr += "<tr><td bgcolor='#FFFFFF' align='left'>";

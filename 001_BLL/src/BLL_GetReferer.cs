@@ -34,14 +34,14 @@ namespace BLL
                 DataRow dr = dtOut.NewRow();
                 dtOut.Rows.Add(dr);
                 dtOut.Rows[i][0] = dtUrlFrom.Rows[i][0].ToString();
-                dtOut.Rows[i][1] = Convert.ToInt32(dtpageData.Compute("Count(UrlFrom)", "UrlFrom='" + dtUrlFrom.Rows[i][0].ToString() + "'"));
+                dtOut.Rows[i][1] = Convert.ToInt32(dtpageData.Compute("Count(UrlFrom)", "UrlFrom='" + dtUrlFrom.Rows[i][0].ToString().Replace("'", "''") + "'"));
                 DataView dv1;
                 dv1 = dtpageData.DefaultView;
-                dv1.RowFilter = "UrlFrom='" + dtUrlFrom.Rows[i][0].ToString() + "'";
+                dv1.RowFilter = "UrlFrom='" + dtUrlFrom.Rows[i][0].ToString().Replace("'", "''") + "'";
                 dtOut.Rows[i][2] = dv1.ToTable(true, "ip").Rows.Count;
                 DataView dv2;
                 dv2 = dtpageData.DefaultView;
-                dv2.RowFilter = "UrlFrom='" + dtUrlFrom.Rows[i][0].ToString() + "'";
+                dv2.RowFilter = "UrlFrom='" + dtUrlFrom.Rows[i][0].ToString().Replace("'", "''") + "'";
                 dtOut.Rows[i][5] = dv2.ToTable(true, "Mac").Rows.Count;
                 int ivsj = Convert.ToInt32(dtOut.Rows[i][5]);
                 ivsj = ivsj == 0 ? 1 : ivsj;

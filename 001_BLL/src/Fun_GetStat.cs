@@ -30,7 +30,7 @@ namespace BLL
         /// <returns></returns>
         public static string GetUrlPage()
         {
-            return System.Web.HttpContext.Current.Request.ServerVariables["HTTP_REFERER"].ToString();
+            return System.Web.HttpContext.Current.Request.ServerVariables["HTTP_REFERER"] ?? string.Empty;
         }
 
         /// <summary>
@@ -51,6 +51,8 @@ namespace BLL
                 p.StartInfo.RedirectStandardOutput = true;
                 p.Start();
                 string IPText = p.StandardOutput.ReadToEnd();//读取返回捕获值
+                p.WaitForExit();
+                p.Close();
                 int start = IPText.IndexOf("MAC Address =");
                 if (start > 0)
                 {
@@ -68,7 +70,7 @@ namespace BLL
         public static string GetOprId()
         {
             string OprId = "8";
-            string OS = System.Web.HttpContext.Current.Request.ServerVariables["HTTP_USER_AGENT"];
+            string OS = System.Web.HttpContext.Current.Request.ServerVariables["HTTP_USER_AGENT"] ?? string.Empty;
             if (OS.Contains("NT 5.2")) //只是测试的话弄个数组就行了
             {
                 OprId = "3";
@@ -121,7 +123,7 @@ namespace BLL
         /// <returns></returns>
         public static string GetBrowserId()
         {
-            string Br = System.Web.HttpContext.Current.Request.ServerVariables["HTTP_USER_AGENT"].ToUpper().ToString();
+            string Br = (System.Web.HttpContext.Current.Request.ServerVariables["HTTP_USER_AGENT"] ?? string.Empty).ToUpper().ToString();
             string BranId = "20";
             if (Br.IndexOf("MAXTHON") >= 0)
                 BranId = "19";
@@ -191,9 +193,10 @@ namespace BLL
         public static string  GetUserIP()
         {
 
-            if (System.Web.HttpContext.Current .Request.ServerVariables["HTTP_VIA"] != null)
+            if (System.Web.HttpContext.Current .Request.ServerVariables["HTTP_VIA"] != null && System.Web.HttpContext.Current.Request.ServerVariables["HTTP_X_FORWARDED_FOR"] != null)
             {
-                return System.Web.HttpContext.Current.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].ToString();
+                //代理列出的第一个地址是访客的
+                return System.Web.HttpContext.Current.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].Split(',')[0].Trim();
             }
             else
             {
@@ -207,10 +210,14 @@ namespace BLL
         public static string GetIPno(string ip)
         {
             string[] ddips = ip.Split('.');
-            long ipno = 16777216 * long.Parse(ddips[0]) + 65536 * long.Parse(ddips[1]) + 256 * long.Parse(ddips[2]) + long.Parse(ddips[3]);
-        
-            string ipinfo = BLL.BLL_IP.GetIPno(ipno.ToString());
-            ipinfo = ipinfo == "" ? "111784" : ipinfo;//如果获取不到地址则是返回其他
+            IPAddress address;
+            string ipinfo = "";
+            if (ddips.Length == 4 && IPAddress.TryParse(ip, out address) && address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+            {
+                long ipno = 16777216 * long.Parse(ddips[0]) + 65536 * long.Parse(ddips[1]) + 256 * long.Parse(ddips[2]) + long.Parse(ddips[3]);
+                ipinfo = BLL.BLL_IP.GetIPno(ipno.ToString());
+            }
+            ipinfo = ipinfo == "" ? "111784" : ipinfo;//如果获取不到地址或不是IPv4地址则是返回其他
             return ipinfo;
         }
 

@@ -3,6 +3,7 @@ using System.Web;
 using System.Text.RegularExpressions;
 using System.Security.Cryptography;
 using System.Data;
+using System.Globalization;
 
 namespace BLL
 {
@@ -63,7 +64,7 @@ namespace BLL
         public static void StartSys(string wid)
         {
             DataTable dt=BLL_WebSites.GetWebSiteInfo(wid.ToString());
-            if (dt.Rows.Count == 0 || dt == null)
+            if (dt == null || dt.Rows.Count == 0)
             {
                 HttpContext.Current.Response.Write("document.write(\"ERROR\")");
                 HttpContext.Current.Response.End();
@@ -112,7 +113,7 @@ namespace BLL
 
         public static DataTable GetDataTimeSpan(DataView dv, DateTime t1, DateTime t2)
         {
-            dv.RowFilter = "[ViewTime] <='#" + t2 + "#' and [ViewTime]> '#" + t1 + "#'";
+            dv.RowFilter = "[ViewTime] <= #" + t2.ToString(CultureInfo.InvariantCulture) + "# and [ViewTime] > #" + t1.ToString(CultureInfo.InvariantCulture) + "#";
             return dv.ToTable();
         }
 
