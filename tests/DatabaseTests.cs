@@ -4,7 +4,7 @@ using BLL;
 using Model;
 using Xunit;
 
-// DAL.DataHelper keeps one static connection, so the tests run one at a time.
+// The tests count and change the rows of one shared database, so they run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests

@@ -1,5 +1,8 @@
 using System;
 using System.Data;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
 using BLL;
 using Model;
 using Xunit;
@@ -55,6 +58,10 @@ namespace Tests
             visits = BLL_ViewOnClick.GetViewOnClick_IP(webId.ToString(), DateTime.Today, DateTime.Today.AddDays(1));
             Assert.Equal(4, visits.Rows.Count);
             Assert.Equal("局域网", visits.Select("IP='10.1.2.3'")[0]["ipinfo"]);
+
+            var client = new HttpClient();                               // visitors load the counter at the same time
+            string[] scripts = Task.WhenAll(Enumerable.Range(0, 10).Select(i => client.GetStringAsync(WebSession.Site + "/stat.aspx?id=" + webId + "&style=t2"))).Result;
+            Assert.All(scripts, s => Assert.Contains("总访问量：[104]", s));
             Assert.Equal("", browser.Get("stat.aspx?id=x1&style=t1"));
         }
 

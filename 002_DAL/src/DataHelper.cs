@@ -8,11 +8,12 @@ using System.Data.SqlClient;
 namespace DAL
 {
     /// <summary>
-    /// All data classes share one static connection, so concurrent requests use the same
+    /// Each thread keeps its own connection, so concurrent requests never use the same
     /// SqlConnection object.
     /// </summary>
     public static class DataHelper
     {
+        [ThreadStatic]
         static SqlConnection _conn;
         /// <summary>
         /// 得到数据库的连接
