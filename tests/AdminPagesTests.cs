@@ -56,6 +56,12 @@ namespace Tests
             Assert.Equal(20, BLL_WebSites.GetWebSiteInfo(webId.ToString()).Rows[0]["InitPV"]);
             Assert.Equal("1", BLL_WebSites.StatViewStype(webId.ToString()));
             Assert.Contains(site + "b", owner.Get("admin_pelvara/Admin_WebSite.aspx"));
+            int othersSite;
+            DatabaseTests.AddOwnerWithSite(DatabaseTests.NewName("e"), out othersSite);
+            owner.PostBackLink("编辑");
+            owner.Submit("hdfWebId", othersSite.ToString(), "txtWebName", "taken", "btnEditSave", "保存修改");
+            Assert.EndsWith("admin_Master_Error.aspx", owner.Url.AbsolutePath);
+            Assert.NotEqual("taken", BLL_WebSites.GetWebSiteInfo(othersSite.ToString()).Rows[0]["WebName"]);
 
             Assert.Contains("stat.aspx?id=" + webId + "&amp;style=t1", owner.Get("admin_pelvara/Admin_Web_Code.aspx?id=" + webId));
             Assert.Contains("参数错误", owner.Get("admin_pelvara/Admin_Web_Code.aspx"));
@@ -84,6 +90,15 @@ namespace Tests
             Assert.Contains("用户密码错误", viewer.Submit("txtShowPwd", "see1", "btnShow", "查看"));
             Assert.Contains("admin_pelvara/main.htm", viewer.Submit("txtShowPwd", "see2", "btnShow", "查看"));
             Assert.Contains("分时统计", viewer.Get("admin_pelvara/MenuList.aspx"));
+
+            int othersSite;
+            DatabaseTests.AddOwnerWithSite(DatabaseTests.NewName("vo"), out othersSite);
+            Assert.True(BLL_Users.Add(new Users { UserName = othersSite.ToString(), UserPwd = "theirs", UserGroup = 2, UserPower = "," + othersSite }));
+            owner.Get("admin_pelvara/Admin_WebSite.aspx");
+            owner.PostBackLink("查看密码");
+            owner.Submit("hdfWebId", othersSite.ToString(), "txtUserPWD1", "mine", "txtUserPWD2", "mine", "btnSaveUser", "保存");
+            Assert.EndsWith("admin_Master_Error.aspx", owner.Url.AbsolutePath);
+            Assert.Equal(1, BLL_Users.GetUserLogin(othersSite.ToString(), "theirs").Rows.Count);
         }
 
         [Fact]
@@ -116,12 +131,22 @@ namespace Tests
             Assert.Contains("<tr><td>今日</td><td>2</td><td>2</td><td>1</td><td>2.00</td></tr>", page);
             Assert.Contains("ref.test", page);
             Assert.Contains("http://ov.test/p", page);
+
+            visit.UrlFrom = "";
+            visit.UrlPage = "http://ov.test/typed";     // a page only ever reached directly
+            Assert.True(new BLL_ViewOnClick().proAdd(visit));
+            page = viewer.Get("admin_pelvara/Right.aspx");                // opened with no referrer
+            Assert.Contains("<td id=\"sumPV\">103</td>", page);
+            Assert.Contains("http://ov.test/typed", page);
         }
 
         [Fact]
         public void Rights_logout_and_another_owners_site()
         {
             Assert.Contains("top.location.href='../Default.aspx'", new WebSession().Get("admin_pelvara/Admin_WebSite.aspx"));
+            var stranger = new WebSession();
+            stranger.Get("admin_pelvara/MenuList.aspx", "admin_pelvara/main.htm?showid=1");
+            Assert.EndsWith("admin_Master_Error.aspx", stranger.Url.AbsolutePath);
 
             int othersSite = 0;
             while (othersSite < 10) DatabaseTests.AddOwnerWithSite(DatabaseTests.NewName("x"), out othersSite);   // so that the owner's site id has two digits

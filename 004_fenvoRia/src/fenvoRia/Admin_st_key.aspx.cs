@@ -180,6 +180,7 @@ namespace fenvoRia
 
         protected void btnShowTime_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             lbStartDate.Text = txtStartDate.Text;
             lbEndDate.Text = txtEndDate.Text;
 

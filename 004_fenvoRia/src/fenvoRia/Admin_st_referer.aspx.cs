@@ -137,6 +137,7 @@ public class Admin_st_referer : System.Web.UI.Page
     }
     protected void btnShowTime_Click(object sender, EventArgs e)
     {
+        if (!Page.IsValid) return;
 
         lbStartDate.Text = txtStartDate.Text;
         lbEndDate.Text = txtEndDate.Text;
@@ -166,7 +167,7 @@ public class Admin_st_referer : System.Web.UI.Page
 
     protected void btn7d_Click(object sender, EventArgs e)
     {
-        txtStartDate.Text = DateTime.Now.AddDays(-7).ToShortDateString();
+        txtStartDate.Text = DateTime.Now.AddDays(-6).ToShortDateString();
         txtEndDate.Text = DateTime.Now.ToShortDateString();
         lbStartDate.Text = txtStartDate.Text;
         lbEndDate.Text = txtEndDate.Text;

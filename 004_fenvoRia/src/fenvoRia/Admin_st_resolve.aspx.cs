@@ -155,6 +155,7 @@ namespace fenvoRia
         }
         protected void btnShowTime_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             //查询按钮的点击
             lbStartDate.Text = txtStartDate.Text;
             lbEndDate.Text = txtEndDate.Text;

@@ -27,7 +27,7 @@ public class Managervar_Right : System.Web.UI.Page
         if (Session["Userid"] == null)
         {
 
-            string REFERER = Request.ServerVariables["HTTP_REFERER"].ToString();
+            string REFERER = Request.ServerVariables["HTTP_REFERER"] ?? string.Empty;
             if (REFERER.ToLower().IndexOf("main.htm?s=show") > 0)
             {
                 BLL.Fun_Power.chkLogin();
@@ -135,7 +135,7 @@ public class Managervar_Right : System.Web.UI.Page
             dc.ReadOnly = false;
             dt.Columns.Add(dc);
         }
-        DataView dv = dtTod.DefaultView;
+        DataView dv = new DataView(dtTod);
         DataTable dtTemp = dv.ToTable(true, "UrlPage");
         for (int i = 0; i < dtTemp.Rows.Count; i++)
         {

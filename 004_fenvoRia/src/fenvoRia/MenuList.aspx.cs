@@ -24,7 +24,7 @@ namespace fenvoRia
             {
                 int start=url.ToLower().IndexOf("main.htm?showid=")+16;
                 string webid = url.ToLower().Substring(start);                
-                if (Session["UserGroup"].ToString() != "1")
+                if (Session["UserGroup"] == null || Session["UserGroup"].ToString() != "1")
                 {
                     Fun_Power.chkPower(webid);
                 } 

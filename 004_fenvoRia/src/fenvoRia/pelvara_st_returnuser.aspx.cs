@@ -213,11 +213,12 @@ namespace fenvoRia
         #endregion
 
         /// <summary>
-        /// Runs the query on dates typed in by hand; the validators on the page check the text
-        /// before this runs.
+        /// Runs the query on dates typed in by hand, unless the validators on the page have
+        /// found the text invalid.
         /// </summary>
         protected void btnShowTime_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             //经查询后
             lbStartDate.Text = txtStartDate.Text;
             lbEndDate.Text = txtEndDate.Text;

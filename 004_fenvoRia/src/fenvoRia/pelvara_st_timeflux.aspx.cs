@@ -199,6 +199,7 @@ namespace fenvoRia
 
         protected void btnShowTime_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             //经查询后
             lbStartDate.Text = txtStartDate.Text;
             lbEndDate.Text = txtEndDate.Text;

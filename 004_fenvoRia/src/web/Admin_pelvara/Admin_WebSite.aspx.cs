@@ -148,6 +148,7 @@ namespace web.Admin_pelvara
         protected void btnEditSave_Click(object sender, EventArgs e)
         {
             //保存修改网站信息
+            Fun_Power.chkPower(hdfWebId.Value);
             WebSites myWebSite = new WebSites();
             myWebSite.WebName = Fun_Public.SafeRequest(txtWebName.Text.ToString());
             myWebSite.WebUrl = txtWebUrl.Text.ToString();
@@ -185,6 +186,7 @@ namespace web.Admin_pelvara
 
         protected void btnSaveUser_Click(object sender, EventArgs e)
         {
+            Fun_Power.chkPower(hdfWebId.Value);
             Users model=new Users();
             if (Convert.ToInt32(BLL_Users.CheckUserName(hdfWebId.Value.ToString())) > 0)
             {
