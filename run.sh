@@ -12,7 +12,7 @@ SITE_PORT=${SITE_PORT:-8080}
 TDS_PORT=${TDS_PORT:-1433}
 FCGI_PORT=${FCGI_PORT:-9000}
 STATE=$ROOT/.run
-WEBROOT=$ROOT/004_fenvoRia/webroot
+WEBROOT=$ROOT/fenvoRia/webroot
 PACKAGES="mono-complete mono-fastcgi-server4 nginx-light postgresql"
 
 install() {
@@ -49,7 +49,7 @@ db_start() {
     [ "$fresh" = fresh ] && dropdb --if-exists jj_counter
     if ! psql -lqt | cut -d'|' -f1 | grep -qw jj_counter; then
         createdb jj_counter
-        psql -q -v ON_ERROR_STOP=1 -d jj_counter -f 002_DAL/sql/jj_Counter.sql
+        psql -q -v ON_ERROR_STOP=1 -d jj_counter -f DAL/sql/jj_Counter.sql
     fi
     nohup dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServerStandIn.dll --port "$TDS_PORT" \
         --pg "Host=/var/run/postgresql;Database=jj_counter;Username=root" >"$STATE/standin.log" 2>&1 &

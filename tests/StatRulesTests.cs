@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The statistics rules of 001_BLL on rows shaped as Pro_ViewOnClick(_IP) returns them.</summary>
+    /// <summary>The statistics rules of BLL on rows shaped as Pro_ViewOnClick(_IP) returns them.</summary>
     public class StatRulesTests
     {
         private static readonly DateTime Day = new DateTime(2024, 3, 10);

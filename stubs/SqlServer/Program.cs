@@ -1,7 +1,7 @@
 // Stand-in for SQL Server, which cannot be had on these machines. It speaks the part of TDS that
 // Mono's System.Data.SqlClient uses (PRELOGIN without encryption, LOGIN7, RPC calls of stored
 // procedures) on 127.0.0.1 and hands each call to PostgreSQL, where every stored procedure is a
-// function of the same name (002_DAL/sql/jj_Counter.sql). It holds no procedure logic.
+// function of the same name (DAL/sql/jj_Counter.sql). It holds no procedure logic.
 //
 // Settings (arguments): --port N (1433 by default) and --pg "Npgsql connection string".
 using System;
