@@ -81,13 +81,12 @@ namespace DAL
         /// <returns></returns>
         public static string GetDayRank(int webid)
         {
-            // webid is already an int here, so the conversion only restates it; the rank is read
-            // back from the second parameter.
+            // The rank is read back from the second parameter.
             SqlCommand cmd = new SqlCommand("Pro_DayRank");
             cmd.CommandType = CommandType.StoredProcedure;
             SqlParameter param = new SqlParameter("@Webid", SqlDbType.Int);
             cmd.Parameters.Add(param);
-            cmd.Parameters["@Webid"].Value = Convert.ToInt32(webid);
+            cmd.Parameters["@Webid"].Value = webid;
             SqlParameter param1 = new SqlParameter("@rank", SqlDbType.Int);
             cmd.Parameters.Add(param1);
             cmd.Parameters["@rank"].Direction = ParameterDirection.Output;
