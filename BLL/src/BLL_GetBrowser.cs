@@ -37,26 +37,26 @@ namespace BLL
             {
                 DataRow dr = dt.NewRow();
                 dt.Rows.Add(dr);
-                dt.Rows[i0][0] = brow[i0, 1].ToString();
+                dt.Rows[i0][0] = brow[i0, 1];
                 // Compute over the whole table ignores any view filter.
-                dt.Rows[i0][1] = dtTimeSpan.Compute("Count(BranId)", "BranId=" + Convert.ToInt32(brow[i0, 0].ToString()));
+                dt.Rows[i0][1] = dtTimeSpan.Compute("Count(BranId)", "BranId=" + Convert.ToInt32(brow[i0, 0]));
                 //IP处理
                 DataView dvibtn = dtTimeSpan.DefaultView;
-                dvibtn.RowFilter = "BranId=" + Convert.ToInt32(brow[i0, 0].ToString());
+                dvibtn.RowFilter = "BranId=" + Convert.ToInt32(brow[i0, 0]);
                 // An IP counts once per day, so one IP on 3 days counts 3.
                 dt.Rows[i0][2] = dvibtn.ToTable(true, "ip", "vYear", "vMonth", "vDay").Rows.Count;
 
                 //用户数
                 DataView dvbr = dtTimeSpan.DefaultView;
-                dvbr.RowFilter = "BranId=" + Convert.ToInt32(brow[i0, 0].ToString());
+                dvbr.RowFilter = "BranId=" + Convert.ToInt32(brow[i0, 0]);
                 dt.Rows[i0][5] = dvbr.ToTable(true, "Mac").Rows.Count;
                 // Guard so a browser with no users gives an average of 0.
                 int SumConst = Convert.ToInt32(dt.Rows[i0][5]) == 0 ? 1 : Convert.ToInt32(dt.Rows[i0][5]);
-                dt.Rows[i0][3] = Convert.ToDouble((Convert.ToDouble(dt.Rows[i0][1]) / SumConst)).ToString("0.00");
+                dt.Rows[i0][3] = (Convert.ToDouble(dt.Rows[i0][1]) / SumConst).ToString("0.00");
                 int TSum = Convert.ToInt32(dtTimeSpan.Compute("Count(id)", ""));
                 TSum = TSum == 0 ? 1 : TSum;
                 // Share of all rows in the table, e.g. 50 of 200 gives "25.00".
-                dt.Rows[i0][4] = Convert.ToDouble((Convert.ToDouble(dt.Rows[i0][1]) / TSum * 100.00)).ToString("0.00");
+                dt.Rows[i0][4] = (Convert.ToDouble(dt.Rows[i0][1]) / TSum * 100.00).ToString("0.00");
             }
             return dt;
         }

@@ -20,10 +20,9 @@ namespace BLL
                 DateTime dt2 = THH > DateTime.Now ? Convert.ToDateTime((DateTime.Now.AddDays(1)).ToShortDateString())
                                               : THH;
 
-                TimeSpan span = new TimeSpan();
                 // Span.Days is whole days, e.g. t1 = 1st and t2 = 3rd gives 3 rows. If t1 is after
                 // the cap the count is 0 or negative and no rows are produced.
-                span = (dt2 - T1);
+                TimeSpan span = dt2 - T1;
                 //总天数
                 int DaySum = span.Days;
 
@@ -48,35 +47,35 @@ namespace BLL
                 {
                     DataRow dr = dt.NewRow();
                     dt.Rows.Add(dr);
-                    dt.Rows[i][0] = Convert.ToDateTime(T1.AddDays(i)).ToShortDateString();//日期
+                    dt.Rows[i][0] = T1.AddDays(i).ToShortDateString();//日期
                     // Days are matched by the separate vDay, vMonth and vYear columns, not by a
                     // date value.
-                    dt.Rows[i][1] = Convert.ToInt32(dtTimeSpan.Compute("Count(id)", "vDay=" + Convert.ToDateTime(T1.AddDays(i)).Day + " and vMonth=" + Convert.ToDateTime(T1.AddDays(i)).Month + " and vYear=" + Convert.ToDateTime(T1.AddDays(i)).Year));
+                    dt.Rows[i][1] = Convert.ToInt32(dtTimeSpan.Compute("Count(id)", "vDay=" + T1.AddDays(i).Day + " and vMonth=" + T1.AddDays(i).Month + " and vYear=" + T1.AddDays(i).Year));
                     DataView dv = dtTimeSpan.DefaultView;
-                    dv.RowFilter = "vDay=" + Convert.ToDateTime(T1.AddDays(i)).Day + " and vMonth=" + Convert.ToDateTime(T1.AddDays(i)).Month + " and vYear=" + Convert.ToDateTime(T1.AddDays(i)).Year;
+                    dv.RowFilter = "vDay=" + T1.AddDays(i).Day + " and vMonth=" + T1.AddDays(i).Month + " and vYear=" + T1.AddDays(i).Year;
                     //IP数
                     dt.Rows[i][2] = dv.ToTable(true, "ip").Rows.Count;
                     //用户数
                     DataView dvMc = dtTimeSpan.DefaultView;
-                    dvMc.RowFilter = "vDay=" + Convert.ToDateTime(T1.AddDays(i)).Day + " and vMonth=" + Convert.ToDateTime(T1.AddDays(i)).Month + " and vYear=" + Convert.ToDateTime(T1.AddDays(i)).Year;
+                    dvMc.RowFilter = "vDay=" + T1.AddDays(i).Day + " and vMonth=" + T1.AddDays(i).Month + " and vYear=" + T1.AddDays(i).Year;
                     dt.Rows[i][5] = dvMc.ToTable(true, "Mac").Rows.Count;
 
                     //过滤掉刷新结果数
                     DataView dv1 = dtTimeSpan.DefaultView;
-                    dv1.RowFilter = "vDay=" + Convert.ToDateTime(T1.AddDays(i)).Day + " and vMonth=" + Convert.ToDateTime(T1.AddDays(i)).Month + " and vYear=" + Convert.ToDateTime(T1.AddDays(i)).Year + " and View_Alone=0";
+                    dv1.RowFilter = "vDay=" + T1.AddDays(i).Day + " and vMonth=" + T1.AddDays(i).Month + " and vYear=" + T1.AddDays(i).Year + " and View_Alone=0";
                     // Distinct Mac among rows where View_Alone is 0.
                     dt.Rows[i][6] = dv1.ToTable(true, "Mac").Rows.Count;
                     // Guard so a day with no visitors gives an average of 0.
                     int CPros = Convert.ToInt32(dt.Rows[i][5]) == 0 ? 1 : Convert.ToInt32(dt.Rows[i][5]);
                        //平均访问量
-                    dt.Rows[i][3] = Convert.ToDouble((Convert.ToDouble(dt.Rows[i][1]) / CPros)).ToString("0.00");
+                    dt.Rows[i][3] = (Convert.ToDouble(dt.Rows[i][1]) / CPros).ToString("0.00");
 
                     // Total over the whole input table; it is the same on every pass, so each
                     // day's share is relative to the full range.
                     int Tsum = Convert.ToInt32(dtTimeSpan.Compute("Count(id)", "")); 
                     Tsum = Tsum == 0 ? 1 : Tsum;
                     //趋势百分比
-                    dt.Rows[i][4] = Convert.ToDouble((Convert.ToDouble(dt.Rows[i][1]) / Tsum * 100.00)).ToString("0.00");
+                    dt.Rows[i][4] = (Convert.ToDouble(dt.Rows[i][1]) / Tsum * 100.00).ToString("0.00");
 
                 }
                 return dt;

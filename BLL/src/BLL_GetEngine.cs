@@ -56,7 +56,7 @@ namespace BLL
                 //用户总数
                 dt.Rows[i][7] = dtEng.DefaultView.ToTable(true, "Mac").Rows.Count;
                 //百分比
-                dt.Rows[i][4] = Convert.ToDouble((Convert.ToDouble(dt.Rows[i][2]) / Eng * 100.00)).ToString("0.00");
+                dt.Rows[i][4] = (Convert.ToDouble(dt.Rows[i][2]) / Eng * 100.00).ToString("0.00");
                 //拼出表格
                 string SearchStr = "<tr ><td colspan='7' style='display:none' id='tb" + i + "' bgcolor='#FFFFFF' align='center'>";
                 SearchStr += "<table bgcolor='#cedfef' border='0' cellpadding='0' cellspacing='1' width='98%' class='padding' style='margin:8px;word-break:break-all;'>";

@@ -48,13 +48,13 @@ namespace BLL
                 if (H == 0) H = 1;
 
                 //第一次IP访问比
-                dtResult.Rows[i][3] = Convert.ToDouble(C / H).ToString("0.00");
+                dtResult.Rows[i][3] = (C / H).ToString("0.00");
 
                 double K = Convert.ToDouble(dtTimeSpan.Compute("Count(id)", ""));
                 if (K == 0) K = 1;
 
                 //访问 比
-                dtResult.Rows[i][4] = Convert.ToDouble(Convert.ToDouble(C) / K * 100.0).ToString("0.00");
+                dtResult.Rows[i][4] = (C / K * 100.0).ToString("0.00");
 
             }
 

@@ -47,11 +47,11 @@ namespace BLL
                 // Days cannot be 0 for a keyword that has rows, but the guard keeps the division
                 // defined.
                 int SumMatch = Convert.ToInt32(dt.Rows[i][2]) == 0 ? 1 : Convert.ToInt32(dt.Rows[i][2]);
-                dt.Rows[i][3] = Convert.ToDouble((Convert.ToDouble(dt.Rows[i][1]) / SumMatch)).ToString("0.00");
+                dt.Rows[i][3] = (Convert.ToDouble(dt.Rows[i][1]) / SumMatch).ToString("0.00");
 
                 int TSum = dtKy.Rows.Count == 0 ? 1 : dtKy.Rows.Count;
                 // Share of all keyword rows, e.g. 12 of 48 gives "25.00".
-                dt.Rows[i][4] = Convert.ToDouble((Convert.ToDouble(dt.Rows[i][1] )/ TSum * 100.00)).ToString("0.00");
+                dt.Rows[i][4] = (Convert.ToDouble(dt.Rows[i][1] )/ TSum * 100.00).ToString("0.00");
             }
             return dt;
         }

@@ -40,10 +40,10 @@ namespace BLL
            dtResult.Rows[0][5] = zhanneidt.DefaultView.ToTable(true, "Mac").Rows.Count;
 
            int P = Convert.ToInt32(dtResult.Rows[0][5]); if (P == 0) P = 1;
-           dtResult.Rows[0][3] = Convert.ToDouble(Convert.ToDouble(dtResult.Rows[0][1]) / P).ToString("0.00"); 
+           dtResult.Rows[0][3] = (Convert.ToDouble(dtResult.Rows[0][1]) / P).ToString("0.00"); 
 
-           int k = Convert.ToInt32(dtTimeSpan.Rows.Count); if (k == 0) k = 1;
-           dtResult.Rows[0][4] = Convert.ToDouble(Convert.ToDouble(dtResult.Rows[0][1]) / k * 100.0).ToString("0.00");
+           int k = dtTimeSpan.Rows.Count; if (k == 0) k = 1;
+           dtResult.Rows[0][4] = (Convert.ToDouble(dtResult.Rows[0][1]) / k * 100.0).ToString("0.00");
            return dtResult;
 
        }
@@ -80,10 +80,10 @@ namespace BLL
            dtResult.Rows[0][5] = zhanneidt.DefaultView.ToTable(true, "Mac").Rows.Count;
 
            int P = Convert.ToInt32(dtResult.Rows[0][5]); if (P == 0) P = 1;
-           dtResult.Rows[0][3] = Convert.ToDouble(Convert.ToDouble(dtResult.Rows[0][1]) / P).ToString("0.00");
+           dtResult.Rows[0][3] = (Convert.ToDouble(dtResult.Rows[0][1]) / P).ToString("0.00");
 
-           int k = Convert.ToInt32(dtTimeSpan.Rows.Count); if (k == 0) k = 1;
-           dtResult.Rows[0][4] = Convert.ToDouble(Convert.ToDouble(dtResult.Rows[0][1]) / k * 100.0).ToString("0.00");
+           int k = dtTimeSpan.Rows.Count; if (k == 0) k = 1;
+           dtResult.Rows[0][4] = (Convert.ToDouble(dtResult.Rows[0][1]) / k * 100.0).ToString("0.00");
            return dtResult;
 
        }
@@ -130,10 +130,10 @@ namespace BLL
                    dtResult.Rows[i][5] = dvipt.ToTable(true, "Mac").Rows.Count;
 
                    int H = Convert.ToInt32(dtResult.Rows[i][5]); if (H == 0) H = 1;
-                   dtResult.Rows[i][3] = Convert.ToDouble(Convert.ToDouble(dtResult.Rows[i][1]) / H).ToString("0.00");
+                   dtResult.Rows[i][3] = (Convert.ToDouble(dtResult.Rows[i][1]) / H).ToString("0.00");
 
-                   int k = Convert.ToInt32(dtTimeSpan.Rows.Count); if (k == 0) k = 1;
-                   dtResult.Rows[i][4] = Convert.ToDouble(Convert.ToDouble(dtResult.Rows[i][1]) / k * 100.0).ToString("0.00");
+                   int k = dtTimeSpan.Rows.Count; if (k == 0) k = 1;
+                   dtResult.Rows[i][4] = (Convert.ToDouble(dtResult.Rows[i][1]) / k * 100.0).ToString("0.00");
 
                }
               
@@ -171,19 +171,19 @@ namespace BLL
            dtResult.Rows.Add(dr1);
            dtResult.Rows[0][0] = "站内浏览";
            dtResult.Rows[0][1] = f1;
-           dtResult.Rows[0][2] = Convert.ToDouble(f1 / f * 100.0).ToString("0.00")+" %";
+           dtResult.Rows[0][2] = (f1 / f * 100.0).ToString("0.00")+" %";
 
            DataRow dr2 = dtResult.NewRow();
            dtResult.Rows.Add(dr2);
            dtResult.Rows[1][0] = "外部域名";
            dtResult.Rows[1][1] = f2;
-           dtResult.Rows[1][2] = Convert.ToDouble(f2 / f * 100.0).ToString("0.00") + " %";
+           dtResult.Rows[1][2] = (f2 / f * 100.0).ToString("0.00") + " %";
 
            DataRow dr3 = dtResult.NewRow();
            dtResult.Rows.Add(dr3);
            dtResult.Rows[2][0] = "输入域名";
            dtResult.Rows[2][1] = f3;
-           dtResult.Rows[2][2] = Convert.ToDouble(f3 / f * 100.0).ToString("0.00") + " %";
+           dtResult.Rows[2][2] = (f3 / f * 100.0).ToString("0.00") + " %";
 
            return dtResult;
 

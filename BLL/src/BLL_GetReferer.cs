@@ -24,8 +24,7 @@ namespace BLL
                 dc.ReadOnly = false;
                 dtOut.Columns.Add(dc);
             }
-            DataView dv;
-            dv = dtTimeSpan.DefaultView;
+            DataView dv = dtTimeSpan.DefaultView;
             dv.RowFilter = "Soid<>0 and Soid<>7";
             DataTable dtpageData = dv.ToTable();
             DataTable dtUrlFrom = dv.ToTable(true, "UrlFrom");
@@ -35,28 +34,25 @@ namespace BLL
                 dtOut.Rows.Add(dr);
                 dtOut.Rows[i][0] = dtUrlFrom.Rows[i][0].ToString();
                 dtOut.Rows[i][1] = Convert.ToInt32(dtpageData.Compute("Count(UrlFrom)", "UrlFrom='" + dtUrlFrom.Rows[i][0].ToString().Replace("'", "''") + "'"));
-                DataView dv1;
-                dv1 = dtpageData.DefaultView;
+                DataView dv1 = dtpageData.DefaultView;
                 dv1.RowFilter = "UrlFrom='" + dtUrlFrom.Rows[i][0].ToString().Replace("'", "''") + "'";
                 dtOut.Rows[i][2] = dv1.ToTable(true, "ip").Rows.Count;
-                DataView dv2;
-                dv2 = dtpageData.DefaultView;
+                DataView dv2 = dtpageData.DefaultView;
                 dv2.RowFilter = "UrlFrom='" + dtUrlFrom.Rows[i][0].ToString().Replace("'", "''") + "'";
                 dtOut.Rows[i][5] = dv2.ToTable(true, "Mac").Rows.Count;
                 int ivsj = Convert.ToInt32(dtOut.Rows[i][5]);
                 ivsj = ivsj == 0 ? 1 : ivsj;
-                dtOut.Rows[i][3] = Convert.ToDouble(Convert.ToDouble(dtOut.Rows[i][1]) / ivsj).ToString("0.00");
+                dtOut.Rows[i][3] = (Convert.ToDouble(dtOut.Rows[i][1]) / ivsj).ToString("0.00");
                 int wrc = dtTimeSpan.Rows.Count;
                 wrc = wrc == 0 ? 1 : wrc;
-                dtOut.Rows[i][4] = Convert.ToDouble((Convert.ToDouble(dtOut.Rows[i][1]) / wrc) * 100).ToString("0.00");
+                dtOut.Rows[i][4] = ((Convert.ToDouble(dtOut.Rows[i][1]) / wrc) * 100).ToString("0.00");
             }
             return dtOut;
         }
 
         public static DataTable ShowInput(DataTable dtTimeSpan)
         {
-            DataView dv;
-            dv = dtTimeSpan.DefaultView;
+            DataView dv = dtTimeSpan.DefaultView;
             dv.RowFilter = "Soid=7";
             DataTable dtInput = dv.ToTable();
             DataTable dtInputNew = new DataTable();
@@ -82,17 +78,16 @@ namespace BLL
             dtInputNew.Rows[0][5] = dtInput.DefaultView.ToTable(true, "Mac").Rows.Count;
             int isj = Convert.ToInt32(dtInputNew.Rows[0][5]);
             isj = isj == 0 ? 1 : isj;
-            dtInputNew.Rows[0][3] = Convert.ToDouble(Convert.ToDouble(dtInputNew.Rows[0][1]) / isj).ToString("0.00");
+            dtInputNew.Rows[0][3] = (Convert.ToDouble(dtInputNew.Rows[0][1]) / isj).ToString("0.00");
             int irc = dtTimeSpan.Rows.Count;
             irc = irc == 0 ? 1 : irc;
-            dtInputNew.Rows[0][4] = Convert.ToDouble((Convert.ToDouble(dtInputNew.Rows[0][1]) / irc) * 100).ToString("0.00");
+            dtInputNew.Rows[0][4] = ((Convert.ToDouble(dtInputNew.Rows[0][1]) / irc) * 100).ToString("0.00");
             return dtInputNew;
         }
 
         public static DataTable ShowZhanNei(DataTable dtTimeSpan)
         {
-            DataView dv;
-            dv = dtTimeSpan.DefaultView;
+            DataView dv = dtTimeSpan.DefaultView;
             dv.RowFilter = "Soid=0";
             DataTable dtZNew = dv.ToTable();
             DataTable dtZN = new DataTable();
@@ -118,10 +113,10 @@ namespace BLL
             dtZN.Rows[0][5] = dtZNew.DefaultView.ToTable(true, "Mac").Rows.Count;
             int izn = Convert.ToInt32(dtZN.Rows[0][5]);
             izn = izn == 0 ? 1 : izn;
-            dtZN.Rows[0][3] = Convert.ToDouble(Convert.ToDouble(dtZN.Rows[0][1]) / izn).ToString("0.00");
+            dtZN.Rows[0][3] = (Convert.ToDouble(dtZN.Rows[0][1]) / izn).ToString("0.00");
             int zn = dtTimeSpan.Rows.Count;
             zn = zn == 0 ? 1 : zn;
-            dtZN.Rows[0][4] = Convert.ToDouble((Convert.ToDouble(dtZN.Rows[0][1]) / zn) * 100).ToString("0.00");
+            dtZN.Rows[0][4] = ((Convert.ToDouble(dtZN.Rows[0][1]) / zn) * 100).ToString("0.00");
             return dtZN;
         }
 
@@ -151,17 +146,17 @@ namespace BLL
             dtL.Rows.Add(dr);
             dtL.Rows[0][0] = "站内浏览";
             dtL.Rows[0][1] = inzr;
-            dtL.Rows[0][2] = Convert.ToDouble((inzr * 100) / count).ToString("0.00") + " %";
+            dtL.Rows[0][2] = ((inzr * 100) / count).ToString("0.00") + " %";
             DataRow drOut = dtL.NewRow();
             dtL.Rows.Add(drOut);
             dtL.Rows[1][0] = "外部来路";
             dtL.Rows[1][1] = outlr;
-            dtL.Rows[1][2] = Convert.ToDouble((outlr * 100) / count).ToString("0.00") + " %";
+            dtL.Rows[1][2] = ((outlr * 100) / count).ToString("0.00") + " %";
             DataRow drInput = dtL.NewRow();
             dtL.Rows.Add(drInput);
             dtL.Rows[2][0] = "直接输入";
             dtL.Rows[2][1] = inputzr;
-            dtL.Rows[2][2] = Convert.ToDouble((inputzr * 100) / count).ToString("0.00") + " %";
+            dtL.Rows[2][2] = ((inputzr * 100) / count).ToString("0.00") + " %";
             return dtL;
         }
 

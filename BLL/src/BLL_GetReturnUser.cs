@@ -68,38 +68,34 @@ namespace BLL
                 dtPro.Rows.Add(dr);
                 dtPro.Rows[i][0] = NumToString(i.ToString());
                 dtPro.Rows[i][1] = dtTimeSpan.Compute("Count(Id)", "View_Alone=" + i + "");
-                DataView dv;
-                dv = dtTimeSpan.DefaultView;
+                DataView dv = dtTimeSpan.DefaultView;
                 dv.RowFilter = "View_Alone=" + i + "";
                 dtPro.Rows[i][2] = dv.ToTable(true, "ip", "vYear", "vMonth", "vDay").Rows.Count;
-                DataView dvM;
-                dvM = dtTimeSpan.DefaultView;
+                DataView dvM = dtTimeSpan.DefaultView;
                 dvM.RowFilter = "View_Alone=" + i + "";
                 dtPro.Rows[i][3] = dvM.ToTable(true, "Mac").Rows.Count;
                 int d = Convert.ToInt32(dtPro.Rows[i][3]) == 0 ? 1 : Convert.ToInt32(dtPro.Rows[i][3]);
-                dtPro.Rows[i][4] = Convert.ToDouble(Convert.ToDouble(dtPro.Rows[i][1]) / d).ToString("0.00");
+                dtPro.Rows[i][4] = (Convert.ToDouble(dtPro.Rows[i][1]) / d).ToString("0.00");
                 int r = Convert.ToInt32(dtTimeSpan.Compute("Count(id)", ""));
                 r = r == 0 ? 1 : r;
-                dtPro.Rows[i][5] = Convert.ToDouble((Convert.ToDouble(dtPro.Rows[i][1]) / r) * 100).ToString("0.00");
+                dtPro.Rows[i][5] = ((Convert.ToDouble(dtPro.Rows[i][1]) / r) * 100).ToString("0.00");
             }
             #region
             DataRow dr1 = dtPro.NewRow();
             dtPro.Rows.Add(dr1);
             dtPro.Rows[10][0] = "10次以上：";
             dtPro.Rows[10][1] = dtTimeSpan.Compute("Count(Id)", "View_Alone>=10");
-            DataView dv1;
-            dv1 = dtTimeSpan.DefaultView;
+            DataView dv1 = dtTimeSpan.DefaultView;
             dv1.RowFilter = "View_Alone>=10";
             dtPro.Rows[10][2] = dv1.ToTable(true, "ip", "vYear", "vMonth", "vDay").Rows.Count;
-            DataView dv1M;
-            dv1M = dtTimeSpan.DefaultView;
+            DataView dv1M = dtTimeSpan.DefaultView;
             dv1M.RowFilter = "View_Alone>=10";
             dtPro.Rows[10][3] = dv1M.ToTable(true, "Mac").Rows.Count;
             int i1 = Convert.ToInt32(dtPro.Rows[10][3]) == 0 ? 1 : Convert.ToInt32(dtPro.Rows[10][3]);
-            dtPro.Rows[10][4] = Convert.ToDouble(Convert.ToDouble(dtPro.Rows[10][1]) / i1).ToString("0.00");
+            dtPro.Rows[10][4] = (Convert.ToDouble(dtPro.Rows[10][1]) / i1).ToString("0.00");
             int Rc = Convert.ToInt32(dtTimeSpan.Compute("Count(id)", ""));
             Rc = Rc == 0 ? 1 : Rc;
-            dtPro.Rows[10][5] = Convert.ToDouble((Convert.ToDouble(dtPro.Rows[10][1]) / Rc) * 100).ToString("0.00");
+            dtPro.Rows[10][5] = ((Convert.ToDouble(dtPro.Rows[10][1]) / Rc) * 100).ToString("0.00");
             #endregion
             return dtPro;
         }
@@ -110,7 +106,7 @@ namespace BLL
             if (i == "0") 
                 return "首次访问：";
             else 
-                return i.ToString() + " 次回访：";
+                return i + " 次回访：";
         }
     }
 }

@@ -32,24 +32,24 @@ namespace BLL
          {
              DataRow dr = dtResult.NewRow();
              dtResult.Rows.Add(dr);
-             dtResult.Rows[i][0] = arrSoft[i, 1].ToString(); //读取系统代码
-             dtResult.Rows[i][1] = dtTimeSpan.Compute("Count(OprId)", "OprId=" + Convert.ToInt32(arrSoft[i, 0].ToString()));
+             dtResult.Rows[i][0] = arrSoft[i, 1]; //读取系统代码
+             dtResult.Rows[i][1] = dtTimeSpan.Compute("Count(OprId)", "OprId=" + Convert.ToInt32(arrSoft[i, 0]));
             
              DataView dv=dtTimeSpan.DefaultView;
-             dv.RowFilter="OprId=" +Convert.ToInt32(arrSoft[i, 0].ToString());
+             dv.RowFilter="OprId=" +Convert.ToInt32(arrSoft[i, 0]);
              dtResult.Rows[i][2] = dv.ToTable(true, "ip", "vYear", "vMonth", "vDay").Rows.Count;
 
 
              DataView dvip=dtTimeSpan.DefaultView;
-             dvip.RowFilter="OprId=" +Convert.ToInt32(arrSoft[i, 0].ToString());
+             dvip.RowFilter="OprId=" +Convert.ToInt32(arrSoft[i, 0]);
              dtResult.Rows[i][5] = dvip.ToTable(true,"Mac").Rows.Count;
 
              int v = Convert.ToInt32(dtResult.Rows[i][5]) == 0 ? 1 : Convert.ToInt32(dtResult.Rows[i][5]);
-             dtResult.Rows[i][3] = Convert.ToDouble(Convert.ToDouble(dtResult.Rows[i][1]) / v).ToString("0.00");
+             dtResult.Rows[i][3] = (Convert.ToDouble(dtResult.Rows[i][1]) / v).ToString("0.00");
 
              int k = Convert.ToInt32(dtTimeSpan.Compute("Count(id)", ""));
              k = k == 0 ? 1 : k;
-             dtResult.Rows[i][4] = Convert.ToDouble(Convert.ToDouble(dtResult.Rows[i][1]) / k * 100.0).ToString("0.00");
+             dtResult.Rows[i][4] = (Convert.ToDouble(dtResult.Rows[i][1]) / k * 100.0).ToString("0.00");
             
          }
 

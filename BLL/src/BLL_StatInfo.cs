@@ -11,14 +11,14 @@ namespace BLL
             BLL_ViewOnClick bll = new BLL.BLL_ViewOnClick();
             View.Webid = System.Convert.ToInt32(wid);
             View.IP = Fun_GetStat.GetUserIP();
-            View.Ipno = (float)System.Convert.ToInt64(Fun_GetStat.GetIPno(View.IP.ToString()));
+            View.Ipno = System.Convert.ToInt64(Fun_GetStat.GetIPno(View.IP));
             View.UrlFrom = Fun_Public.SafeRequest(Fun_GetStat.GetUrlFrom());
             View.UrlPage = Fun_Public.SafeRequest(Fun_GetStat.GetUrlPage());
             View.OprId = System.Convert.ToInt32(Fun_GetStat.GetOprId());
             View.BranId = System.Convert.ToInt32(Fun_GetStat.GetBrowserId());
             View.PxId = System.Convert.ToInt32(Fun_GetStat.GetPxId());
-            View.SoId=System.Convert.ToInt32(Fun_GetStat.GetSoId(View.UrlFrom.ToString(),wid));
-            View.SoKeyWord = Fun_Public.SafeRequest(Fun_GetStat.GetSokeyWord(View.UrlFrom.ToString()));
+            View.SoId=System.Convert.ToInt32(Fun_GetStat.GetSoId(View.UrlFrom,wid));
+            View.SoKeyWord = Fun_Public.SafeRequest(Fun_GetStat.GetSokeyWord(View.UrlFrom));
             View.View_Alone = BLL_StatInfo.GetView_times_Js(wid);
             View.Mac = BLL_StatInfo.GetMacFromJs();
             bll.proAdd(View);//添加数据到数据库
@@ -26,8 +26,8 @@ namespace BLL
 
         public static int GetView_times_Js(string wid)
         {
-            string bview= Fun_Public.Rq("f").ToString();
-            string vicw_times = Fun_Public.Rq("cs").ToString();
+            string bview= Fun_Public.Rq("f");
+            string vicw_times = Fun_Public.Rq("cs");
             int itps;
             try
             {
@@ -53,12 +53,11 @@ namespace BLL
 
         public static string GetMacFromJs()
         {
-            string bview = Fun_Public.Rq("Mac").ToString();
+            string bview = Fun_Public.Rq("Mac");
             if (bview == "")
             {
                 DateTime curDtime = DateTime.Now;
-                string mac;
-                mac = "Mac" + curDtime.Year + curDtime.Month + curDtime.Day + curDtime.Hour;
+                string mac = "Mac" + curDtime.Year + curDtime.Month + curDtime.Day + curDtime.Hour;
                 mac = mac + curDtime.Minute + curDtime.Second + curDtime.Millisecond;
                 System.Web.HttpContext.Current.Response.Write("writeCookie('stat_Mac','" + mac + "',72000);");
                 return mac;

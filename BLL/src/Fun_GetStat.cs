@@ -123,7 +123,7 @@ namespace BLL
         /// <returns></returns>
         public static string GetBrowserId()
         {
-            string Br = (System.Web.HttpContext.Current.Request.ServerVariables["HTTP_USER_AGENT"] ?? string.Empty).ToUpper().ToString();
+            string Br = (System.Web.HttpContext.Current.Request.ServerVariables["HTTP_USER_AGENT"] ?? string.Empty).ToUpper();
             string BranId = "20";
             if (Br.IndexOf("MAXTHON") >= 0)
                 BranId = "19";
@@ -237,8 +237,8 @@ namespace BLL
             {
                 foreach (Match m in mcollection)
                 {
-                    string skeyword = m.Groups[1].Value.ToString();
-                    return HttpUtility.UrlDecode(skeyword, System.Text.Encoding.GetEncoding("Gb2312")).ToString();
+                    string skeyword = m.Groups[1].Value;
+                    return HttpUtility.UrlDecode(skeyword, System.Text.Encoding.GetEncoding("Gb2312"));
                 }
             }
             return "";

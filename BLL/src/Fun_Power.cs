@@ -74,7 +74,7 @@ namespace BLL
 
              if (dt.Rows[0]["UserGroup"].ToString() == "2") 
              {
-                 System.Web.HttpContext.Current.Session["Webid"] = dt.Rows[0]["UserPower"].ToString().Replace(",", "").Trim().ToString();
+                 System.Web.HttpContext.Current.Session["Webid"] = dt.Rows[0]["UserPower"].ToString().Replace(",", "").Trim();
              }
              else 
              {

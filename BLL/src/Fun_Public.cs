@@ -13,9 +13,7 @@ namespace BLL
         public static string Get_MD5_Method(string strSource)
         {
 
-            string strMd5 = "";
-            strMd5 = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(strSource, "md5");
-            return strMd5;
+            return System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(strSource, "md5");
         }
 
         //转换来路代码成文字
@@ -28,9 +26,9 @@ namespace BLL
             string temp = "其他";
             for (int i = 0; i < arrSS.GetLength(0); i++)
             {
-                if (arrSS[i, 0].ToString() == Eno)
+                if (arrSS[i, 0] == Eno)
                 {
-                    temp = arrSS[i, 1].ToString();
+                    temp = arrSS[i, 1];
                 }
             }
             return temp;
@@ -51,7 +49,7 @@ namespace BLL
                 try
                 {
                     Uri myUri = new Uri(url);
-                    return myUri.Host.ToString();
+                    return myUri.Host;
                 }
                 catch (Exception ex) { return "localhost"; }
             }
@@ -63,7 +61,7 @@ namespace BLL
         /// </summary>
         public static void StartSys(string wid)
         {
-            DataTable dt=BLL_WebSites.GetWebSiteInfo(wid.ToString());
+            DataTable dt=BLL_WebSites.GetWebSiteInfo(wid);
             if (dt == null || dt.Rows.Count == 0)
             {
                 HttpContext.Current.Response.Write("document.write(\"ERROR\")");
