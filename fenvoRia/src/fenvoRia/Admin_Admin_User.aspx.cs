@@ -54,7 +54,7 @@ public class Admin_Admin_User : System.Web.UI.Page
         {
             Users users = new Users();
             users.UserId = Convert.ToInt32(Session["UserId"].ToString());
-            users.UserPwd = txtUserPWD1.Text.ToString();
+            users.UserPwd = txtUserPWD1.Text;
             users.UserState = 1;
             if (BLL_Users.Edit(users))
             {
@@ -68,8 +68,8 @@ public class Admin_Admin_User : System.Web.UI.Page
     }
     protected void CustomValidator2_ServerValidate(object source, ServerValidateEventArgs args)
     {
-        string NewOld = this.txtOldPWD.Text.ToString();
-        NewOld = FormsAuthentication.HashPasswordForStoringInConfigFile(NewOld, "md5").ToString();
+        string NewOld = this.txtOldPWD.Text;
+        NewOld = FormsAuthentication.HashPasswordForStoringInConfigFile(NewOld, "md5");
         DataTable dt = BLL_Users.GetUserInfo(Session["UserId"].ToString());
         if (dt.Rows.Count == 0 || NewOld != dt.Rows[0]["UserPWD"].ToString())
         {

@@ -45,7 +45,7 @@ public class Admin_st_Online : System.Web.UI.Page
         int pageidx = 1;
         try
         {
-            pageidx = Convert.ToInt32(ddlPageIndex.SelectedValue.ToString());
+            pageidx = Convert.ToInt32(ddlPageIndex.SelectedValue);
         }
         catch (Exception)
         {

@@ -54,8 +54,8 @@ namespace fenvoRia
         {
             string wID = Session["Webid"].ToString();
 
-            DateTime d1 = Convert.ToDateTime(txtStartDate.Text.ToString());
-            DateTime d2 = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(1);
+            DateTime d1 = Convert.ToDateTime(txtStartDate.Text);
+            DateTime d2 = Convert.ToDateTime(txtEndDate.Text).AddDays(1);
             dtTimeSpan = BLL.BLL_ViewOnClick.GetViewOnClick_IP(wID, d1, d2);
 
 
@@ -118,8 +118,8 @@ namespace fenvoRia
 
         protected void btnPro_Click(object sender, EventArgs e)
         {
-            txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text.ToString()).AddDays(-1).ToShortDateString();
-            txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(-1).ToShortDateString();
+            txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text).AddDays(-1).ToShortDateString();
+            txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text).AddDays(-1).ToShortDateString();
 
             lbStartDate.Text = txtStartDate.Text;
             lbEndDate.Text = txtEndDate.Text;
@@ -128,10 +128,10 @@ namespace fenvoRia
         }
         protected void btnNext_Click(object sender, EventArgs e)
         {
-            DateTime d1 = Convert.ToDateTime(txtStartDate.Text.ToString()).AddDays(1);
+            DateTime d1 = Convert.ToDateTime(txtStartDate.Text).AddDays(1);
             d1 = d1 > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : d1;
 
-            DateTime d2 = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(1);
+            DateTime d2 = Convert.ToDateTime(txtEndDate.Text).AddDays(1);
             d2 = d2 > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : d2;
 
 

@@ -53,7 +53,7 @@ namespace fenvoRia
 
             try
             {
-                pageIndx = Convert.ToInt32(ddlPageIndex.SelectedValue.ToString());
+                pageIndx = Convert.ToInt32(ddlPageIndex.SelectedValue);
 
             }
             catch (Exception)
@@ -89,8 +89,8 @@ namespace fenvoRia
         {
             string wID = Session["Webid"].ToString();
 
-            DateTime d1 = Convert.ToDateTime(txtStartDate.Text.ToString());
-            DateTime d2 = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(1);
+            DateTime d1 = Convert.ToDateTime(txtStartDate.Text);
+            DateTime d2 = Convert.ToDateTime(txtEndDate.Text).AddDays(1);
             dtTimeSpan = BLL.BLL_WebSites.GetViewOnClick(wID, d1, d2);
 
 
@@ -150,8 +150,8 @@ namespace fenvoRia
 
         protected void btnPro_Click(object sender, EventArgs e)
         {
-            txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text.ToString()).AddDays(-1).ToShortDateString();
-            txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(-1).ToShortDateString();
+            txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text).AddDays(-1).ToShortDateString();
+            txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text).AddDays(-1).ToShortDateString();
 
             lbStartDate.Text = txtStartDate.Text;
             lbEndDate.Text = txtEndDate.Text;
@@ -160,10 +160,10 @@ namespace fenvoRia
         }
         protected void btnNext_Click(object sender, EventArgs e)
         {
-            DateTime d1 = Convert.ToDateTime(txtStartDate.Text.ToString()).AddDays(1);
+            DateTime d1 = Convert.ToDateTime(txtStartDate.Text).AddDays(1);
             d1 = d1 > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : d1;
 
-            DateTime d2 = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(1);
+            DateTime d2 = Convert.ToDateTime(txtEndDate.Text).AddDays(1);
             d2 = d2 > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : d2;
 
 

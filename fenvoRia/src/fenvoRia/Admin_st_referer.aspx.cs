@@ -54,8 +54,8 @@ public class Admin_st_referer : System.Web.UI.Page
     protected void GetDate()
     {
         int wid=Convert.ToInt32(Session["Webid"]);
-        DateTime sDate = Convert.ToDateTime(this.txtStartDate.Text.ToString());
-        DateTime eDate = Convert.ToDateTime(this.txtEndDate.Text.ToString()).AddDays(1);
+        DateTime sDate = Convert.ToDateTime(this.txtStartDate.Text);
+        DateTime eDate = Convert.ToDateTime(this.txtEndDate.Text).AddDays(1);
        dtTimeSpan = BLL.BLL_WebSites.GetViewOnClick(wid.ToString(), sDate, eDate);
         //按条件查询的来源页//选中日期
     }
@@ -94,7 +94,7 @@ public class Admin_st_referer : System.Web.UI.Page
     {
         if (s.Length > 25)
         {
-            return s.Substring(0, 25).ToString() + "...";
+            return s.Substring(0, 25) + "...";
         }
         else
         {
@@ -115,8 +115,8 @@ public class Admin_st_referer : System.Web.UI.Page
 
     protected void btnPro_Click(object sender, EventArgs e)
     {
-        txtStartDate.Text = Convert.ToDateTime(this.txtStartDate.Text.ToString()).AddDays(-1).ToShortDateString();
-        txtEndDate.Text = Convert.ToDateTime(this.txtEndDate.Text.ToString()).AddDays(-1).ToShortDateString();
+        txtStartDate.Text = Convert.ToDateTime(this.txtStartDate.Text).AddDays(-1).ToShortDateString();
+        txtEndDate.Text = Convert.ToDateTime(this.txtEndDate.Text).AddDays(-1).ToShortDateString();
         lbStartDate.Text = txtStartDate.Text;
         lbEndDate.Text = txtEndDate.Text;
         Show();
@@ -124,8 +124,8 @@ public class Admin_st_referer : System.Web.UI.Page
     }
     protected void btnNext_Click(object sender, EventArgs e)
     {
-        DateTime sDate = Convert.ToDateTime(this.txtStartDate.Text.ToString()).AddDays(1);
-        DateTime eDate = Convert.ToDateTime(this.txtEndDate.Text.ToString()).AddDays(1);
+        DateTime sDate = Convert.ToDateTime(this.txtStartDate.Text).AddDays(1);
+        DateTime eDate = Convert.ToDateTime(this.txtEndDate.Text).AddDays(1);
         sDate = sDate > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : sDate;
         eDate = eDate > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : eDate;
         txtStartDate.Text = sDate.ToShortDateString();
@@ -146,7 +146,7 @@ public class Admin_st_referer : System.Web.UI.Page
     protected void btnTd_Click(object sender, EventArgs e)
     {
         this.txtStartDate.Text = DateTime.Now.ToShortDateString();
-        this.txtEndDate.Text = DateTime.Now.ToShortDateString(); ;
+        this.txtEndDate.Text = DateTime.Now.ToShortDateString();
         lbStartDate.Text = txtStartDate.Text;
         lbEndDate.Text = txtEndDate.Text;
         Show();
@@ -176,8 +176,7 @@ public class Admin_st_referer : System.Web.UI.Page
 
     protected void btnMd_Click(object sender, EventArgs e)
     {
-        DateTime dt;
-        dt = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
+        DateTime dt = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
 
         txtStartDate.Text = dt.ToShortDateString();
         txtEndDate.Text = dt.AddMonths(1).AddDays(-1).ToShortDateString();

@@ -93,8 +93,8 @@ namespace fenvoRia
         {
             //调用数据库查询一次。
             string myWebId = Session["Webid"].ToString();
-            DateTime myStartDate = Convert.ToDateTime(txtStartDate.Text.ToString());
-            DateTime myEndDate = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(1);
+            DateTime myStartDate = Convert.ToDateTime(txtStartDate.Text);
+            DateTime myEndDate = Convert.ToDateTime(txtEndDate.Text).AddDays(1);
 
             dtTimeSpan = BLL_WebSites.GetViewOnClick(myWebId, myStartDate, myEndDate);
         }
@@ -135,17 +135,17 @@ namespace fenvoRia
         }
         protected void btnPro_Click(object sender, EventArgs e)
         {
-            txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text.ToString()).AddDays(-1).ToShortDateString();
-            txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(-1).ToShortDateString();
+            txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text).AddDays(-1).ToShortDateString();
+            txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text).AddDays(-1).ToShortDateString();
             lbStartDate.Text = txtStartDate.Text;
             lbEndDate.Text = txtEndDate.Text;
             Show();
         }
         protected void btnNext_Click(object sender, EventArgs e)
         {
-            DateTime tmp = Convert.ToDateTime(txtStartDate.Text.ToString()).AddDays(1);
+            DateTime tmp = Convert.ToDateTime(txtStartDate.Text).AddDays(1);
             tmp = (tmp > Convert.ToDateTime(DateTime.Now.ToShortDateString())) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : tmp;
-            DateTime tmp2 = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(1);
+            DateTime tmp2 = Convert.ToDateTime(txtEndDate.Text).AddDays(1);
             tmp2 = (tmp2 > Convert.ToDateTime(DateTime.Now.ToShortDateString())) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : tmp2;
             txtStartDate.Text = tmp.ToShortDateString();
             txtEndDate.Text = tmp2.ToShortDateString();

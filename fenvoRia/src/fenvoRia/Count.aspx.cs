@@ -13,7 +13,7 @@ namespace fenvoRia
         protected void Page_Load(object sender, EventArgs e)
         {
             //访问统计写入
-            BLL.BLL_StatInfo.GetInfo(BLL.Fun_Public.Rq("wid").ToString());
+            BLL.BLL_StatInfo.GetInfo(BLL.Fun_Public.Rq("wid"));
         }
     }
 }

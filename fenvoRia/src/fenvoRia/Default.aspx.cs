@@ -25,8 +25,8 @@ namespace fenvoRia
 
         protected void iBtnLogin_Click(object sender, ImageClickEventArgs e)
         {
-            string strUserName = BLL.Fun_Public.SafeRequest(txtUserName.Text.ToString()).Trim().ToString();
-            string strPwd = txtUserPwd.Text.ToString();
+            string strUserName = BLL.Fun_Public.SafeRequest(txtUserName.Text).Trim();
+            string strPwd = txtUserPwd.Text;
 
             if (BLL.Fun_Power.chkMaster(strUserName, strPwd))
             {

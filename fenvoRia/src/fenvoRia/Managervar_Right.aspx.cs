@@ -142,7 +142,7 @@ public class Managervar_Right : System.Web.UI.Page
 
             DataRow dr = dt.NewRow();
             dt.Rows.Add(dr);
-            dt.Rows[i][0] = dtTemp.Rows[i][0].ToString(); ;
+            dt.Rows[i][0] = dtTemp.Rows[i][0].ToString();
             dt.Rows[i][1] = Convert.ToInt32(dtTod.Compute("Count(UrlPage)", "UrlPage='" + dt.Rows[i][0].ToString().Replace("'", "''") + "'"));
 
         }
@@ -185,7 +185,7 @@ public class Managervar_Right : System.Web.UI.Page
 
             DataRow dr = dt.NewRow();
             dt.Rows.Add(dr);
-            dt.Rows[i][0] = dtgv.Rows[i][0].ToString(); ;
+            dt.Rows[i][0] = dtgv.Rows[i][0].ToString();
             dt.Rows[i][1] = Convert.ToInt32(dtTemp.Compute("Count(UrlFrom)", "UrlFrom='" + dt.Rows[i][0].ToString().Replace("'", "''") + "'"));
 
         }
@@ -206,14 +206,14 @@ public class Managervar_Right : System.Web.UI.Page
             DateTime systemDate = System.DateTime.Now; //系统时间
             this.lbCurDate.Text = DateTime.Now.ToShortDateString();
             TimeSpan tSpan = systemDate.Subtract(Convert.ToDateTime(website.webStartDate));
-            pro.WebDataSum = Convert.ToInt32(tSpan.Days.ToString()); // 建站天数
+            pro.WebDataSum = tSpan.Days; // 建站天数
             pro.WebDataSum = pro.WebDataSum == 0 ? 1 : pro.WebDataSum;
             pro.pvCount = Convert.ToInt32(dtCount.Compute("SUM(pvCount)", "")); //历史总的浏览量
-            pro.WebDayPVAvg = Convert.ToInt32(pro.pvCount / pro.WebDataSum);//平均浏览量
+            pro.WebDayPVAvg = pro.pvCount / pro.WebDataSum;//平均浏览量
             pro.webViewSumPV = pro.webInitPV + pro.pvCount;
             pro.ipCount = Convert.ToInt32(dtCount.Compute("SUM(ipCount)", ""));
             pro.webViewSumIP = pro.webInitIP + pro.ipCount;
-            pro.WebDayIPAvg = Convert.ToInt32(pro.ipCount / pro.WebDataSum);//日平均IP
+            pro.WebDayIPAvg = pro.ipCount / pro.WebDataSum;//日平均IP
             string getEval = "vYear=" + systemDate.Year + " and vMonth=" + systemDate.Month + " and vDay=" + systemDate.Day;
             //计算pv预计!!
             if (dtCount.Compute("SUM(pvCount)", getEval) == DBNull.Value)
@@ -224,7 +224,7 @@ public class Managervar_Right : System.Web.UI.Page
             {
                 pro.WebTodayPV = Convert.ToInt32(dtCount.Compute("SUM(pvCount)", getEval));
             }
-            double pronum = Convert.ToDouble(DateTime.Now.Hour.ToString());
+            double pronum = DateTime.Now.Hour;
             pronum = pronum <= 5 ? 0.1 : pronum;//为预算时间太短时设一下初始值
             pro.yjTdPV = (Convert.ToInt32((pro.WebTodayPV / pronum) * 24)).ToString();
             //落实pv预计！
@@ -242,14 +242,14 @@ public class Managervar_Right : System.Web.UI.Page
             pro.yjTdIP = (Convert.ToInt32((pro.WebTodayIP / pronum) * 24)).ToString();
             //！落实IP预计								
             double getNum = pro.td_alVisitor == 0 ? 1 : pro.td_alVisitor;
-            pro.WebTodayAvg = Convert.ToDouble(pro.WebTodayPV / getNum).ToString("0.00");
+            pro.WebTodayAvg = (pro.WebTodayPV / getNum).ToString("0.00");
             try
             {
                 DateTime yesterday = systemDate.AddDays(-1);
                 pro.WebYestdayPV = Convert.ToInt32(dtCount.Compute("SUM(pvCount)", " vYear=" + yesterday.Year + " and vMonth=" + yesterday.Month + " and vDay=" + yesterday.Day));
                 pro.WebYestdayIP = Convert.ToInt32(dtCount.Compute("SUM(ipCount)", " vYear=" + yesterday.Year + " and vMonth=" + yesterday.Month + " and vDay=" + yesterday.Day)); 
                 double getNumYd = pro.yd_alVisitor == 0 ? 1 : pro.yd_alVisitor;
-                pro.WebYesTodayAvg = Convert.ToDouble(pro.WebYestdayPV / getNumYd).ToString("0.00");
+                pro.WebYesTodayAvg = (pro.WebYestdayPV / getNumYd).ToString("0.00");
             }
             catch (Exception)
             {
@@ -287,7 +287,7 @@ public class Managervar_Right : System.Web.UI.Page
         int pageidx = 1;
         try
         {
-            pageidx = Convert.ToInt32(ddlPageIndex.SelectedValue.ToString());
+            pageidx = Convert.ToInt32(ddlPageIndex.SelectedValue);
         }
         catch (Exception)
         {

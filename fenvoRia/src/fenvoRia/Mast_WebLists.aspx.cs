@@ -70,7 +70,7 @@ namespace fenvoRia
             pds.PageSize = 20;//20行
             // The page number comes from the dropdown's text, 1-based, and is clamped to the page
             // count; CurrentPageIndex is 0-based, so one is taken off.
-            int curpage = Convert.ToInt32(dpdListPageIndex.SelectedItem.Text.ToString());
+            int curpage = Convert.ToInt32(dpdListPageIndex.SelectedItem.Text);
             curpage = curpage < 0 ? 0 : curpage;
             curpage = curpage > pds.PageCount ? pds.PageCount : curpage;
             pds.CurrentPageIndex = curpage - 1;//显示当前页
@@ -124,7 +124,7 @@ namespace fenvoRia
         {
 
             // Handles both row commands; CommandArgument carries the site id either way.
-            if (e.CommandName.ToString() == "AddUser")
+            if (e.CommandName == "AddUser")
             {
                 pnWebList.Visible = false;
                 pnAddUser.Visible = true;
@@ -144,7 +144,7 @@ namespace fenvoRia
         {
             // Fails validation when the name, cleaned and trimmed the same way as on save, already
             // exists.
-            if (Convert.ToInt32(BLL_Users.CheckUserName(BLL.Fun_Public.SafeRequest(txtUserName.Text.ToString()).Trim().ToString())) > 0)
+            if (Convert.ToInt32(BLL_Users.CheckUserName(BLL.Fun_Public.SafeRequest(txtUserName.Text).Trim())) > 0)
             {
 
                 args.IsValid = false;
@@ -161,11 +161,11 @@ namespace fenvoRia
             if (Page.IsValid)
             {
                 Users uses = new Users();
-                uses.UserName = BLL.Fun_Public.SafeRequest(txtUserName.Text.ToString()).Trim().ToString();
-                uses.UserPwd = txtUserPWD1.Text.ToString();
+                uses.UserName = BLL.Fun_Public.SafeRequest(txtUserName.Text).Trim();
+                uses.UserPwd = txtUserPWD1.Text;
                 // Permissions are stored as a comma-prefixed list of site ids, so this login gets
                 // access to one site.
-                uses.UserPower = "," + hdfWebid.Value.ToString();
+                uses.UserPower = "," + hdfWebid.Value;
                 if (BLL_Users.Add(uses))
                 {
                     // On success the page reloads clean by going to "?".
@@ -199,9 +199,9 @@ namespace fenvoRia
         protected void btnEditSave_Click(object sender, EventArgs e)
         {
             WebSites ws = new WebSites();
-            ws.WebName = BLL.Fun_Public.SafeRequest(txtWebName.Text.ToString());
-            ws.WebUrl = txtWebUrl.Text.ToString();
-            ws.WebId = Convert.ToInt32(hdfEditWebid.Value.ToString());
+            ws.WebName = BLL.Fun_Public.SafeRequest(txtWebName.Text);
+            ws.WebUrl = txtWebUrl.Text;
+            ws.WebId = Convert.ToInt32(hdfEditWebid.Value);
             ws.ViewStype = Convert.ToInt32(rBtnShowStype.SelectedValue);
             // Convert.ToInt32 throws on non-numeric text; the range validators are expected to
             // have caught that.
@@ -225,7 +225,7 @@ namespace fenvoRia
             // Fills the edit panel from the stored record; FindByValue returns null if ViewStype
             // matches no radio option.
             string webid = gvWebList.DataKeys[e.NewEditIndex][0].ToString();
-            DataTable dt = BLL_WebSites.GetWebSiteInfo(webid.ToString());
+            DataTable dt = BLL_WebSites.GetWebSiteInfo(webid);
             if (dt.Rows.Count > 0)
             {
                 txtWebName.Text = dt.Rows[0]["webName"].ToString();

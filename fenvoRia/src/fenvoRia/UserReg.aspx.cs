@@ -24,8 +24,8 @@ namespace fenvoRia
             {
                 Users um = new Users();
 
-                um.UserName =Fun_Public.SafeRequest(txtUname.Text.ToString()).Trim().ToString();
-                um.UserPwd = txtUserPWD1.Text.ToString();
+                um.UserName =Fun_Public.SafeRequest(txtUname.Text).Trim();
+                um.UserPwd = txtUserPWD1.Text;
                 if (BLL_Users.Add(um) == true)
                 {
                     Response.Write("<script>alert('注册成功！');location.href='Default.aspx';</script>");
@@ -40,7 +40,7 @@ namespace fenvoRia
         //防止用户名重复
         protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
         {
-            string strName = Fun_Public.SafeRequest(txtUname.Text.ToString()).Trim().ToString();
+            string strName = Fun_Public.SafeRequest(txtUname.Text).Trim();
 
             string result = BLL_Users.CheckUserName(strName);
 

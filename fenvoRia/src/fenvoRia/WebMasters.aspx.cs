@@ -43,7 +43,7 @@ namespace fenvoRia
             page.AllowPaging = true;
             page.PageSize = 20;
 
-            int pageIndex = Convert.ToInt32(this.dpdListPageIndex.SelectedItem.Text.ToString());
+            int pageIndex = Convert.ToInt32(this.dpdListPageIndex.SelectedItem.Text);
             pageIndex = pageIndex < 0 ? 0 : pageIndex;
             pageIndex = pageIndex > page.PageCount ? page.PageCount : pageIndex;
 
@@ -55,11 +55,11 @@ namespace fenvoRia
             for (int i = 0; i < page.Count; i++)
             {
 
-                if (gvUserList.Rows[i].Cells[2].Text.ToString() == "0")
+                if (gvUserList.Rows[i].Cells[2].Text == "0")
                 {
                     gvUserList.Rows[i].Cells[2].Text = "用户";
                 }
-                else if (gvUserList.Rows[i].Cells[2].Text.ToString() == "1")
+                else if (gvUserList.Rows[i].Cells[2].Text == "1")
                 {
                     gvUserList.Rows[i].Cells[2].Text = "<font color=#0000FF>管理</font>";
                 }
@@ -69,7 +69,7 @@ namespace fenvoRia
                 }
 
 
-                if (gvUserList.Rows[i].Cells[3].Text.ToString() == "1")
+                if (gvUserList.Rows[i].Cells[3].Text == "1")
                 {
                     gvUserList.Rows[i].Cells[3].Text = "启用";
                 }
@@ -143,7 +143,7 @@ namespace fenvoRia
         {
             pnUserList.Visible = false;
             pnUserAdd.Visible = true;
-            DataTable dt = BLL_Users.GetUserInfo(uid.ToString());
+            DataTable dt = BLL_Users.GetUserInfo(uid);
 
             if (dt.Rows.Count > 0)
             {
@@ -161,8 +161,8 @@ namespace fenvoRia
             {
                 Users mode = new Users();
 
-                mode.UserId = Convert.ToInt32(this.hdfUserId.Value.ToString());
-                mode.UserPwd = this.txtUserPWD1.Text.ToString();
+                mode.UserId = Convert.ToInt32(this.hdfUserId.Value);
+                mode.UserPwd = this.txtUserPWD1.Text;
                 mode.UserState = Convert.ToInt32(this.rBtnList.SelectedValue);
 
                 if (BLL_Users.Edit(mode))

@@ -15,7 +15,7 @@ namespace fenvoRia
         protected void Page_Load(object sender, EventArgs e)
         {
             //防止非法访问
-            if (BLL.Fun_Public.Rq("wid") == null || BLL.Fun_Public.Rq("wid").ToString() == "")
+            if (BLL.Fun_Public.Rq("wid") == null || BLL.Fun_Public.Rq("wid") == "")
             {
                 Response.Redirect("Default.aspx", true);
             }
@@ -39,8 +39,8 @@ namespace fenvoRia
 
         protected void iBtnLogin_Click(object sender, ImageClickEventArgs e)
         {
-            string strUserName = BLL.Fun_Public.SafeRequest(txtUserName.Text.ToString()).Trim().ToString();
-            string strPwd = txtUserPwd.Text.ToString();
+            string strUserName = BLL.Fun_Public.SafeRequest(txtUserName.Text).Trim();
+            string strPwd = txtUserPwd.Text;
 
             if (BLL.Fun_Power.chkMaster(strUserName, strPwd))
             {
@@ -62,7 +62,7 @@ namespace fenvoRia
         protected void btnShow_Click(object sender, EventArgs e)
         {
             string wid = Convert.ToInt32(BLL.Fun_Public.Rq("wid")).ToString();
-            string strPwd = txtShowPwd.Text.ToString();
+            string strPwd = txtShowPwd.Text;
 
             if (BLL.Fun_Power.chkMaster(wid, strPwd))
             {

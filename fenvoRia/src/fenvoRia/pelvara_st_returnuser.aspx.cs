@@ -119,10 +119,10 @@ namespace fenvoRia
         {
             // Throws if the session has no Webid, so this only works after a site has been chosen.
             string webid = Session["Webid"].ToString();
-            DateTime st = Convert.ToDateTime(txtStartDate.Text.ToString());
+            DateTime st = Convert.ToDateTime(txtStartDate.Text);
             // The end date is pushed one day later so the whole last day is included; 1/5 to 1/5
             // queries from 1/5 00:00 up to 1/6 00:00.
-            DateTime et = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(1);
+            DateTime et = Convert.ToDateTime(txtEndDate.Text).AddDays(1);
 
             dtTimeSpan = BLL_WebSites.GetViewOnClick(webid, st, et);
         }
@@ -186,8 +186,8 @@ namespace fenvoRia
         protected void btnPro_Click(object sender, EventArgs e)
         {
             // Both ends move back one day, keeping the period's length.
-            txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text.ToString()).AddDays(-1).ToShortDateString();
-            txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(-1).ToShortDateString();
+            txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text).AddDays(-1).ToShortDateString();
+            txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text).AddDays(-1).ToShortDateString();
             lbStartDate.Text = txtStartDate.Text;
             lbEndDate.Text = txtEndDate.Text;
             Show();
@@ -198,11 +198,11 @@ namespace fenvoRia
         /// </summary>
         protected void btnNext_Click(object sender, EventArgs e)
         {
-            DateTime s = Convert.ToDateTime(txtStartDate.Text.ToString()).AddDays(1);
+            DateTime s = Convert.ToDateTime(txtStartDate.Text).AddDays(1);
             // Neither end may go past today; the date is reparsed from its short string so the
             // time of day is dropped before comparing.
             s = s > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : s;
-            DateTime d = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(1);
+            DateTime d = Convert.ToDateTime(txtEndDate.Text).AddDays(1);
             d = d > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : d;
             txtStartDate.Text = s.ToShortDateString();
             txtEndDate.Text = d.ToShortDateString();

@@ -124,9 +124,9 @@ namespace fenvoRia
         protected void GetDate()
         {
             int webid = Convert.ToInt32(Session["Webid"]);
-            DateTime st = Convert.ToDateTime(txtStartDate.Text.ToString());
+            DateTime st = Convert.ToDateTime(txtStartDate.Text);
             // The end date gets one extra day so the last chosen day is counted in full.
-            DateTime et = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(1);
+            DateTime et = Convert.ToDateTime(txtEndDate.Text).AddDays(1);
 
             dtTimeSpan = BLL_WebSites.GetViewOnClick(webid.ToString(), st, et);
         }
@@ -152,7 +152,7 @@ namespace fenvoRia
             pds.PageSize = 31;//31条
             // The selected page is read before the dropdown is rebuilt below, then clamped to the
             // page count and turned into a 0-based index.
-            int curpage = Convert.ToInt32(dpdListPageIndex.SelectedItem.Text.ToString());
+            int curpage = Convert.ToInt32(dpdListPageIndex.SelectedItem.Text);
             curpage = curpage < 0 ? 0 : curpage;
             curpage = curpage > pds.PageCount ? pds.PageCount : curpage;
             pds.CurrentPageIndex = curpage - 1;//显示当前页
@@ -210,8 +210,8 @@ namespace fenvoRia
 
         protected void btnPro_Click(object sender, EventArgs e)
         {
-            txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text.ToString()).AddDays(-1).ToShortDateString();
-            txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(-1).ToShortDateString();
+            txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text).AddDays(-1).ToShortDateString();
+            txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text).AddDays(-1).ToShortDateString();
             lbStartDate.Text = txtStartDate.Text;
             lbEndDate.Text = txtEndDate.Text;
             Show();
@@ -219,11 +219,11 @@ namespace fenvoRia
 
         protected void btnNext_Click(object sender, EventArgs e)
         {
-            DateTime s = Convert.ToDateTime(txtStartDate.Text.ToString()).AddDays(1);
+            DateTime s = Convert.ToDateTime(txtStartDate.Text).AddDays(1);
             // Both ends are capped at today, reparsed from the short date string to drop the time
             // of day.
             s = s > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : s;
-            DateTime d = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(1);
+            DateTime d = Convert.ToDateTime(txtEndDate.Text).AddDays(1);
             d = d > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : d;
             txtStartDate.Text = s.ToShortDateString();
             txtEndDate.Text = d.ToShortDateString();

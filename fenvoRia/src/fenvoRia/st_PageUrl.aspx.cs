@@ -50,7 +50,7 @@ namespace fenvoRia
 
             try
             {
-                pageIndex = Convert.ToInt32(this.ddlPageIndex.SelectedValue.ToString());
+                pageIndex = Convert.ToInt32(this.ddlPageIndex.SelectedValue);
 
             }
             catch (Exception)

@@ -75,8 +75,8 @@ namespace fenvoRia
         protected void GetDate()
         {
             string wid = Session["Webid"].ToString();
-            System.DateTime StartDate = Convert.ToDateTime(txtStartDate.Text.ToString());
-            System.DateTime EndDate = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(1);
+            System.DateTime StartDate = Convert.ToDateTime(txtStartDate.Text);
+            System.DateTime EndDate = Convert.ToDateTime(txtEndDate.Text).AddDays(1);
 
             dtTimeSpan = BLL_WebSites.GetViewOnClick(wid, StartDate, EndDate);
         }
@@ -125,9 +125,9 @@ namespace fenvoRia
 
         protected void btnPro_Click(object sender, EventArgs e)
         {
-            txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text.ToString()).AddDays(-1).ToShortDateString();
+            txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text).AddDays(-1).ToShortDateString();
 
-            txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(-1).ToShortDateString();
+            txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text).AddDays(-1).ToShortDateString();
 
             lbStartDate.Text = txtStartDate.Text;
             lbEndDate.Text = txtEndDate.Text;
@@ -138,10 +138,10 @@ namespace fenvoRia
         protected void btnNext_Click(object sender, EventArgs e)
         {
 
-            System.DateTime StartDate = Convert.ToDateTime(txtStartDate.Text.ToString()).AddDays(1);
+            System.DateTime StartDate = Convert.ToDateTime(txtStartDate.Text).AddDays(1);
             StartDate = StartDate > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : StartDate;
 
-            System.DateTime EndDate = Convert.ToDateTime(txtEndDate.Text.ToString()).AddDays(1);
+            System.DateTime EndDate = Convert.ToDateTime(txtEndDate.Text).AddDays(1);
             EndDate = EndDate > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : EndDate;
 
             txtStartDate.Text = StartDate.ToShortDateString();

@@ -11,8 +11,8 @@ namespace fenvoRia
         public string wid, style, wCount, WebUrl, Mac;
         protected void Page_Load(object sender, EventArgs e)
         {
-            wid = BLL.Fun_Public.Rq("id").ToString();
-            style = BLL.Fun_Public.Rq("style").ToString();
+            wid = BLL.Fun_Public.Rq("id");
+            style = BLL.Fun_Public.Rq("style");
             if (BLL.Fun_Public.IsNumeric(wid) == false)
             {
                 Response.End();
@@ -53,8 +53,8 @@ namespace fenvoRia
                 case "t2":
                     wCount = BLL.BLL_WebSites.GetViewSum(wid);
                     string[] count = GetYesToday(wid);
-                    string yes = count[0].ToString();
-                    string tod = count[1].ToString();
+                    string yes = count[0];
+                    string tod = count[1];
                     output = "document.write(\"<a href='http://" + GetServerUrl() + "/login.aspx?wid=" + wid + "' target='_blank' alt='站长统计'>今日访问：[" + tod + "],昨日访问：[" + yes + "]总访问量：[" + wCount + "]</a>\");";
                     break;
                 case "p1":
@@ -74,7 +74,7 @@ namespace fenvoRia
         {
             string uHost = Request.ServerVariables["HTTP_HOST"].ToString();
             string uUrl = Request.ServerVariables["Url"].ToString();
-            uUrl = uUrl.Substring(0, uUrl.LastIndexOf("/")).Trim().ToString();
+            uUrl = uUrl.Substring(0, uUrl.LastIndexOf("/")).Trim();
             return uHost + uUrl;
         }
 
@@ -86,14 +86,12 @@ namespace fenvoRia
         protected string[] GetYesToday(string wid)
         {
 
-            DateTime csdate;
-
             DateTime now = DateTime.Now;
-            csdate = Convert.ToDateTime(now.ToString("yyyy-MM-dd"));
-            DataTable dt = BLL.BLL_WebSites.GetViewOnClick(wid.ToString(), csdate.AddDays(-1), csdate.AddDays(1));
+            DateTime csdate = Convert.ToDateTime(now.ToString("yyyy-MM-dd"));
+            DataTable dt = BLL.BLL_WebSites.GetViewOnClick(wid, csdate.AddDays(-1), csdate.AddDays(1));
             string[] count = new string[2];
-            count[0] = dt.Compute("Count(id)", "vDay=" + Convert.ToInt32(DateTime.Now.AddDays(-1).Day.ToString())).ToString();
-            count[1] = dt.Compute("Count(id)", "vDay=" + Convert.ToInt32(DateTime.Now.Day.ToString())).ToString();
+            count[0] = dt.Compute("Count(id)", "vDay=" + DateTime.Now.AddDays(-1).Day).ToString();
+            count[1] = dt.Compute("Count(id)", "vDay=" + DateTime.Now.Day).ToString();
 
             return count;
 

@@ -71,8 +71,8 @@ namespace web.Admin_pelvara
         protected void btnSaveWebSite_Click(object sender, EventArgs e)
         {
             WebSites myWebSite = new WebSites();
-            myWebSite.WebName = Fun_Public.SafeRequest(txtWebName.Text.ToString());
-            myWebSite.WebUrl = txtWebUrl.Text.ToString();
+            myWebSite.WebName = Fun_Public.SafeRequest(txtWebName.Text);
+            myWebSite.WebUrl = txtWebUrl.Text;
             myWebSite.UserId = Convert.ToInt32(Session["Userid"].ToString());
             myWebSite.ViewStype = Convert.ToInt32(rBtnShowStype.SelectedValue);
             myWebSite.InitPV = Convert.ToInt32(txtInitPV.Text);
@@ -130,7 +130,7 @@ namespace web.Admin_pelvara
             btnSaveWebSite.Visible = false;
             btnEditSave.Visible = true;
             string webid = gvWebList.DataKeys[e.NewEditIndex][0].ToString();
-            DataTable dt = BLL_WebSites.GetWebSiteInfo(webid.ToString());
+            DataTable dt = BLL_WebSites.GetWebSiteInfo(webid);
             if (dt.Rows.Count > 0)
             {
                 txtWebName.Text = dt.Rows[0]["webName"].ToString();
@@ -150,9 +150,9 @@ namespace web.Admin_pelvara
             //保存修改网站信息
             Fun_Power.chkPower(hdfWebId.Value);
             WebSites myWebSite = new WebSites();
-            myWebSite.WebName = Fun_Public.SafeRequest(txtWebName.Text.ToString());
-            myWebSite.WebUrl = txtWebUrl.Text.ToString();
-            myWebSite.WebId = Convert.ToInt32(hdfWebId.Value.ToString());
+            myWebSite.WebName = Fun_Public.SafeRequest(txtWebName.Text);
+            myWebSite.WebUrl = txtWebUrl.Text;
+            myWebSite.WebId = Convert.ToInt32(hdfWebId.Value);
             myWebSite.ViewStype = Convert.ToInt32(rBtnShowStype.SelectedValue);
             myWebSite.InitPV = Convert.ToInt32(txtInitPV.Text);
             myWebSite.InitIP = Convert.ToInt32(txtInitIP.Text);
@@ -188,11 +188,11 @@ namespace web.Admin_pelvara
         {
             Fun_Power.chkPower(hdfWebId.Value);
             Users model=new Users();
-            if (Convert.ToInt32(BLL_Users.CheckUserName(hdfWebId.Value.ToString())) > 0)
+            if (Convert.ToInt32(BLL_Users.CheckUserName(hdfWebId.Value)) > 0)
             {
                 //如果存在则改密码
-                model.UserName = hdfWebId.Value.ToString();
-                model.UserPwd = txtUserPWD1.Text.ToString();
+                model.UserName = hdfWebId.Value;
+                model.UserPwd = txtUserPWD1.Text;
                 if (new BLL_Users().EditPWD(model))
                 {
                     Response.Write("<script>alert('修改成功！');location.href='?';</script>");
@@ -205,10 +205,10 @@ namespace web.Admin_pelvara
             else
             {
                 //如果账户不存在则创建
-                model.UserName = hdfWebId.Value.ToString();
-                model.UserPwd = txtUserPWD1.Text.ToString();
+                model.UserName = hdfWebId.Value;
+                model.UserPwd = txtUserPWD1.Text;
                 model.UserGroup = 2;
-                model.UserPower = "," + hdfWebId.Value.ToString();
+                model.UserPower = "," + hdfWebId.Value;
                 if (BLL_Users.Add(model))
                 {
                     Response.Write("<script>alert('添加成功！');location.href='?';</script>");

@@ -35,8 +35,8 @@ namespace web.Admin_pelvara
         private string GetServerUrl()
         {
             string hostName = Request.ServerVariables["HTTP_HOST"].ToString();
-            string urlName = Request.ServerVariables["Url"].ToLower().ToString();
-            urlName = urlName.Substring(0, urlName.LastIndexOf("/admin_pelvara/")).Trim().ToString();
+            string urlName = Request.ServerVariables["Url"].ToLower();
+            urlName = urlName.Substring(0, urlName.LastIndexOf("/admin_pelvara/")).Trim();
 
             return hostName + urlName;
 
