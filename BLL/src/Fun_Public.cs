@@ -51,7 +51,7 @@ namespace BLL
                     Uri myUri = new Uri(url);
                     return myUri.Host;
                 }
-                catch (Exception ex) { return "localhost"; }
+                catch (Exception) { return "localhost"; }
             }
             else { return ""; }
         }

@@ -53,7 +53,6 @@ public class Admin_st_FromPage : System.Web.UI.Page
         DataView dv = BLL.BLL_GetFromPage.GetFromPage(dtOnline).DefaultView;
         
         dv.Sort = "fp1 DESC";
-        int rCount = dv.Count;
         //分页控件
         PagedDataSource pgd = new PagedDataSource();
         pgd.DataSource = dv;

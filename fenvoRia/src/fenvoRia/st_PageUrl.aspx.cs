@@ -41,7 +41,6 @@ namespace fenvoRia
             GetData();
             DataView dv = BLL_GetPageUrl.GetPageUrl(dtOnline).DefaultView;
             dv.Sort = "fp1 DESC";
-            int count = dv.Count;
             PagedDataSource pds = new PagedDataSource();
             pds.DataSource = dv;
             pds.AllowPaging = true;
