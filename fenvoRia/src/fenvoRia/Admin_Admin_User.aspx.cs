@@ -68,8 +68,7 @@ public class Admin_Admin_User : System.Web.UI.Page
     }
     protected void CustomValidator2_ServerValidate(object source, ServerValidateEventArgs args)
     {
-        string NewOld = this.txtOldPWD.Text;
-        NewOld = FormsAuthentication.HashPasswordForStoringInConfigFile(NewOld, "md5");
+        string NewOld = Fun_Public.Get_MD5_Method(this.txtOldPWD.Text);
         DataTable dt = BLL_Users.GetUserInfo(Session["UserId"].ToString());
         if (dt.Rows.Count == 0 || NewOld != dt.Rows[0]["UserPWD"].ToString())
         {
