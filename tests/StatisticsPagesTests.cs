@@ -106,6 +106,7 @@ namespace Tests
             Assert.Contains("<tr><td>" + yesterday + "</td><td>0</td>", previous);
             Assert.DoesNotContain("<tr><td>" + today + "</td>", previous);
             Assert.Contains("<tr><td>" + today + "</td><td>3</td>", viewer.Submit("btnNext", "后一天"));
+            Assert.Contains("开始日期格式为 年/月/日", viewer.Submit("txtStartDate", "abc", "btnPro", "前一天"));
         }
     }
 }

@@ -118,6 +118,7 @@ namespace fenvoRia
 
         protected void btnPro_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text).AddDays(-1).ToShortDateString();
             txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text).AddDays(-1).ToShortDateString();
 
@@ -128,6 +129,7 @@ namespace fenvoRia
         }
         protected void btnNext_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             DateTime d1 = Convert.ToDateTime(txtStartDate.Text).AddDays(1);
             d1 = d1 > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : d1;
 

@@ -115,6 +115,7 @@ public class Admin_st_referer : System.Web.UI.Page
 
     protected void btnPro_Click(object sender, EventArgs e)
     {
+        if (!Page.IsValid) return;
         txtStartDate.Text = Convert.ToDateTime(this.txtStartDate.Text).AddDays(-1).ToShortDateString();
         txtEndDate.Text = Convert.ToDateTime(this.txtEndDate.Text).AddDays(-1).ToShortDateString();
         lbStartDate.Text = txtStartDate.Text;
@@ -124,6 +125,7 @@ public class Admin_st_referer : System.Web.UI.Page
     }
     protected void btnNext_Click(object sender, EventArgs e)
     {
+        if (!Page.IsValid) return;
         DateTime sDate = Convert.ToDateTime(this.txtStartDate.Text).AddDays(1);
         DateTime eDate = Convert.ToDateTime(this.txtEndDate.Text).AddDays(1);
         sDate = sDate > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : sDate;

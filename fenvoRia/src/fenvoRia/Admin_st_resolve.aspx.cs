@@ -135,6 +135,7 @@ namespace fenvoRia
         }
         protected void btnPro_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text).AddDays(-1).ToShortDateString();
             txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text).AddDays(-1).ToShortDateString();
             lbStartDate.Text = txtStartDate.Text;
@@ -143,6 +144,7 @@ namespace fenvoRia
         }
         protected void btnNext_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             DateTime tmp = Convert.ToDateTime(txtStartDate.Text).AddDays(1);
             tmp = (tmp > Convert.ToDateTime(DateTime.Now.ToShortDateString())) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : tmp;
             DateTime tmp2 = Convert.ToDateTime(txtEndDate.Text).AddDays(1);

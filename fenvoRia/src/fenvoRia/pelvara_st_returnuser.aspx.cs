@@ -12,7 +12,8 @@ namespace fenvoRia
 {
     /// <summary>
     /// Returning-visitor report page for the site whose id sits in Session["Webid"]; every handler
-    /// ends in Show(), which reloads the data for the dates in the two text boxes.
+    /// whose dates are valid ends in Show(), which reloads the data for the dates in the two text
+    /// boxes.
     /// </summary>
     public class Admin_pelvara_st_returnuser : System.Web.UI.Page
     {
@@ -185,6 +186,7 @@ namespace fenvoRia
         /// </summary>
         protected void btnPro_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             // Both ends move back one day, keeping the period's length.
             txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text).AddDays(-1).ToShortDateString();
             txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text).AddDays(-1).ToShortDateString();
@@ -198,6 +200,7 @@ namespace fenvoRia
         /// </summary>
         protected void btnNext_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             DateTime s = Convert.ToDateTime(txtStartDate.Text).AddDays(1);
             // Neither end may go past today; the date is reparsed from its short string so the
             // time of day is dropped before comparing.

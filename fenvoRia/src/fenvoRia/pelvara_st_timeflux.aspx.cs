@@ -210,6 +210,7 @@ namespace fenvoRia
 
         protected void btnPro_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text).AddDays(-1).ToShortDateString();
             txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text).AddDays(-1).ToShortDateString();
             lbStartDate.Text = txtStartDate.Text;
@@ -219,6 +220,7 @@ namespace fenvoRia
 
         protected void btnNext_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             DateTime s = Convert.ToDateTime(txtStartDate.Text).AddDays(1);
             // Both ends are capped at today, reparsed from the short date string to drop the time
             // of day.

@@ -126,6 +126,7 @@ namespace fenvoRia
 
         protected void btnPro_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             txtStartDate.Text = Convert.ToDateTime(txtStartDate.Text).AddDays(-1).ToShortDateString();
 
             txtEndDate.Text = Convert.ToDateTime(txtEndDate.Text).AddDays(-1).ToShortDateString();
@@ -138,6 +139,7 @@ namespace fenvoRia
 
         protected void btnNext_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
 
             System.DateTime StartDate = Convert.ToDateTime(txtStartDate.Text).AddDays(1);
             StartDate = StartDate > Convert.ToDateTime(DateTime.Now.ToShortDateString()) ? Convert.ToDateTime(DateTime.Now.ToShortDateString()) : StartDate;

@@ -12,8 +12,8 @@
         <asp:Button ID="btnYd" runat="server" Text="昨天" CausesValidation="false" OnClick="btnYd_Click" />
         <asp:Button ID="btn7d" runat="server" Text="最近7天" CausesValidation="false" OnClick="btn7d_Click" />
         <asp:Button ID="btnMd" runat="server" Text="本月" CausesValidation="false" OnClick="btnMd_Click" />
-        <asp:Button ID="btnPro" runat="server" Text="前一天" CausesValidation="false" OnClick="btnPro_Click" />
-        <asp:Button ID="btnNext" runat="server" Text="后一天" CausesValidation="false" OnClick="btnNext_Click" /></p>
+        <asp:Button ID="btnPro" runat="server" Text="前一天" OnClick="btnPro_Click" />
+        <asp:Button ID="btnNext" runat="server" Text="后一天" OnClick="btnNext_Click" /></p>
     <p>从 <asp:TextBox ID="txtStartDate" runat="server" Columns="10" />
         <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtStartDate" ErrorMessage="请输入开始日期" Display="Dynamic" />
         <asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtStartDate" Type="Date" MinimumValue="2000/1/1" MaximumValue="2099/12/31" ErrorMessage="开始日期格式为 年/月/日" Display="Dynamic" />
