@@ -33,7 +33,7 @@ namespace BLL
 
                 DataView dv=dtTimeSpan.DefaultView;
                 dv.RowFilter="vHour=" + i.ToString();
-                dtResult.Rows[i][2] = dv.ToTable(true, "ip").Rows.Count.ToString();
+                dtResult.Rows[i][2] = dv.ToTable(true, "ip").Rows.Count;
 
                 DataView dvIP=dtTimeSpan.DefaultView;
                 dvIP.RowFilter="vHour=" + i.ToString();
@@ -43,8 +43,8 @@ namespace BLL
                 dvIP2.RowFilter = "vHour=" + i.ToString()+" and View_Alone=0";
                 dtResult.Rows[i][6] = dvIP2.ToTable(true, "Mac").Rows.Count;
 
-                double C = Convert.ToDouble(dtResult.Rows[i][1].ToString());
-                int H = Convert.ToInt32(dtResult.Rows[i][5].ToString());
+                double C = Convert.ToDouble(dtResult.Rows[i][1]);
+                int H = Convert.ToInt32(dtResult.Rows[i][5]);
                 if (H == 0) H = 1;
 
                 //第一次IP访问比
