@@ -66,8 +66,8 @@ public class Managervar_Right : System.Web.UI.Page
             website.WebName = dtWeb.Rows[0]["WebName"].ToString();
             website.WebUrl = dtWeb.Rows[0]["WebUrl"].ToString();
             website.webStartDate = Convert.ToDateTime(dtWeb.Rows[0]["AddTime"]).ToShortDateString();
-            pro.webInitPV = Convert.ToInt32(dtWeb.Rows[0]["InitPV"].ToString());
-            pro.webInitIP = Convert.ToInt32(dtWeb.Rows[0]["InitIP"].ToString());
+            pro.webInitPV = Convert.ToInt32(dtWeb.Rows[0]["InitPV"]);
+            pro.webInitIP = Convert.ToInt32(dtWeb.Rows[0]["InitIP"]);
         }
         else
         {

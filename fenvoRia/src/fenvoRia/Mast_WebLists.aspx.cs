@@ -183,7 +183,7 @@ namespace fenvoRia
         {
             // The site id is read from the grid's data keys by row index, not from the visible
             // cell text.
-            int webid = Convert.ToInt32(gvWebList.DataKeys[e.RowIndex][0].ToString());
+            int webid = Convert.ToInt32(gvWebList.DataKeys[e.RowIndex][0]);
             if (BLL_WebSites.Delete(webid))
             {
                 Response.Write("<script>alert('成功删除！');location.href='?';</script>");

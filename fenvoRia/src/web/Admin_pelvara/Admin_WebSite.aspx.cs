@@ -97,7 +97,7 @@ namespace web.Admin_pelvara
 
         protected void gvWebList_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
-            int webid = Convert.ToInt32(gvWebList.DataKeys[e.RowIndex][0].ToString());
+            int webid = Convert.ToInt32(gvWebList.DataKeys[e.RowIndex][0]);
             if(BLL_WebSites.Delete(webid))
             {
                Response.Write("<script>alert('成功删除！');location.href='?';</script>");
