@@ -15,10 +15,10 @@ namespace BLL
         {
                 DateTime T1 = Convert.ToDateTime(t1);
                 // Adding a day makes the end date inclusive.
-                DateTime THH = Convert.ToDateTime(t2).AddDays(1);
+                DateTime T2 = Convert.ToDateTime(t2).AddDays(1);
                 //终止日期不能大于今天
-                DateTime dt2 = THH > DateTime.Now ? Convert.ToDateTime((DateTime.Now.AddDays(1)).ToShortDateString())
-                                              : THH;
+                DateTime dt2 = T2 > DateTime.Now ? Convert.ToDateTime((DateTime.Now.AddDays(1)).ToShortDateString())
+                                              : T2;
 
                 // Span.Days is whole days, e.g. t1 = 1st and t2 = 3rd gives 3 rows. If t1 is after
                 // the cap the count is 0 or negative and no rows are produced.

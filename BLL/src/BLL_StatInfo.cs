@@ -53,8 +53,8 @@ namespace BLL
 
         public static string GetMacFromJs()
         {
-            string bview = Fun_Public.Rq("Mac");
-            if (bview == "")
+            string cookieMac = Fun_Public.Rq("Mac");
+            if (cookieMac == "")
             {
                 DateTime curDtime = DateTime.Now;
                 string mac = "Mac" + curDtime.Year + curDtime.Month + curDtime.Day + curDtime.Hour;
@@ -64,7 +64,7 @@ namespace BLL
             }
             else
             {
-                return bview;
+                return cookieMac;
             }
         }
 
