@@ -68,9 +68,9 @@ public class Admin_Admin_User : System.Web.UI.Page
     }
     protected void CustomValidator2_ServerValidate(object source, ServerValidateEventArgs args)
     {
-        string NewOld = Fun_Public.Get_MD5_Method(this.txtOldPWD.Text);
+        string oldPwdHash = Fun_Public.Get_MD5_Method(this.txtOldPWD.Text);
         DataTable dt = BLL_Users.GetUserInfo(Session["UserId"].ToString());
-        if (dt.Rows.Count == 0 || NewOld != dt.Rows[0]["UserPWD"].ToString())
+        if (dt.Rows.Count == 0 || oldPwdHash != dt.Rows[0]["UserPWD"].ToString())
         {
             args.IsValid = false;
         }

@@ -22,8 +22,8 @@ namespace fenvoRia
 
             getSum();
 
-            string dbConn = BLL.BLL_WebSites.StatViewStype(BLL.Fun_Public.Rq("wid"));
-            if (dbConn == "1")//如果允许查看统计
+            string viewStype = BLL.BLL_WebSites.StatViewStype(BLL.Fun_Public.Rq("wid"));
+            if (viewStype == "1")//如果允许查看统计
             {
                 Session["Webid"] = Convert.ToInt32(BLL.Fun_Public.Rq("wid")).ToString();
                 Response.Write("<script>top.location.href='admin_pelvara/main.htm';</script>");
